@@ -1,0 +1,18 @@
+namespace Analysis.Library
+{
+    /// <summary>
+    /// DICOMヘッダ-収集番号
+    /// </summary>
+    public class DICOMAcquisitionNumberTag : DICOMElementTag
+    {
+        /// <summary>
+        /// コンストラクタです。
+        /// </summary>
+        public DICOMAcquisitionNumberTag()
+            : base(
+                "収集番号",
+                new byte[] { 0x00, 0x20, 0x00, 0x12 }, Endian.LittleEndian, 1, new DICOMISRepresentation())
+        {
+        }
+    }
+}

@@ -1,0 +1,18 @@
+namespace Analysis.Library
+{
+    /// <summary>
+    /// DICOMヘッダ-縦列
+    /// </summary>
+    public class DICOMColumnsTag : DICOMElementTag
+    {
+        /// <summary>
+        /// コンストラクタです。
+        /// </summary>
+        public DICOMColumnsTag()
+            : base(
+                "縦列",
+                new byte[] { 0x00, 0x28, 0x00, 0x11 }, Endian.LittleEndian, 1, new DICOMUSRepresentation())
+        {
+        }
+    }
+}

@@ -1,0 +1,22 @@
+using System;
+
+namespace Analysis.Library
+{
+	/// <summary>
+	/// GroupLength(0009,0000) Conversion Class
+	/// </summary>
+	public class DICOMGroupLength0009Conversion : DICOMValueConversion
+	{
+		public DICOMGroupLength0009Conversion()
+			: base(new DICOMGroupLength0009Tag())
+		{
+		}
+
+		public override object Convert(IDICOMValueRepresentation representation, DICOMValueField field)
+		{
+			// Group lengths are always read as little-endian, whatever the data set's byte order.
+			field.Endian = Endian.LittleEndian;
+			return ToInt32(field);
+		}
+	}
+}

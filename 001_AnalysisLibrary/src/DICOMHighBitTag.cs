@@ -1,0 +1,18 @@
+namespace Analysis.Library
+{
+    /// <summary>
+    /// DICOMヘッダ-高位ビット
+    /// </summary>
+    public class DICOMHighBitTag : DICOMElementTag
+    {
+        /// <summary>
+        /// コンストラクタです。
+        /// </summary>
+        public DICOMHighBitTag()
+            : base(
+                "高位ビット",
+                new byte[] { 0x00, 0x28, 0x01, 0x02 }, Endian.LittleEndian, 1, new DICOMUSRepresentation())
+        {
+        }
+    }
+}

@@ -1,0 +1,18 @@
+namespace Analysis.Library
+{
+    /// <summary>
+    /// DICOMヘッダ-ＫＶＰ
+    /// </summary>
+    public class DICOMKVPTag : DICOMElementTag
+    {
+        /// <summary>
+        /// コンストラクタです。
+        /// </summary>
+        public DICOMKVPTag()
+            : base(
+                "ＫＶＰ",
+                new byte[] { 0x00, 0x18, 0x00, 0x60 }, Endian.LittleEndian, 1, new DICOMDSRepresentation())
+        {
+        }
+    }
+}

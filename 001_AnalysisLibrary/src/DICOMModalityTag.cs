@@ -1,0 +1,18 @@
+namespace Analysis.Library
+{
+    /// <summary>
+    /// DICOMヘッダ-モダリティ
+    /// </summary>
+    public class DICOMModalityTag : DICOMElementTag
+    {
+        /// <summary>
+        /// コンストラクタです。
+        /// </summary>
+        public DICOMModalityTag()
+            : base(
+                "モダリティ",
+                new byte[] { 0x00, 0x08, 0x00, 0x60 }, Endian.LittleEndian, 1, new DICOMCSRepresentation())
+        {
+        }
+    }
+}

@@ -1,0 +1,18 @@
+namespace Analysis.Library
+{
+    /// <summary>
+    /// DICOMヘッダ-患者方向
+    /// </summary>
+    public class DICOMPatientOrientationTag : DICOMElementTag
+    {
+        /// <summary>
+        /// コンストラクタです。
+        /// </summary>
+        public DICOMPatientOrientationTag()
+            : base(
+                "患者方向",
+                new byte[] { 0x00, 0x20, 0x00, 0x20 }, Endian.LittleEndian, 1, new DICOMCSRepresentation())
+        {
+        }
+    }
+}

@@ -1,0 +1,23 @@
+using System;
+
+namespace Analysis.Library
+{
+	/// <summary>
+	/// ReconstructionDiameter Conversion Class
+	/// </summary>
+	public class DICOMReconstructionDiameterConversion : DICOMValueConversion
+	{
+		public DICOMReconstructionDiameterConversion()
+			: base(new DICOMReconstructionDiameterTag())
+		{
+		}
+
+		public override object Convert(IDICOMValueRepresentation representation, DICOMValueField field)
+		{
+			string diameter = ToString(field);
+
+			// Parsed as a double with the current culture's number format; blank text throws.
+			return System.Convert.ToDouble(diameter);
+		}
+	}
+}

@@ -1,0 +1,23 @@
+using System;
+
+namespace Analysis.Library
+{
+	/// <summary>
+	/// RescaleIntercept Conversion Class
+	/// </summary>
+	public class DICOMRescaleInterceptConversion : DICOMValueConversion
+	{
+		public DICOMRescaleInterceptConversion()
+			: base(new DICOMRescaleInterceptTag())
+		{
+		}
+
+		public override object Convert(IDICOMValueRepresentation representation, DICOMValueField field)
+		{
+			string rescaleintercept = ToString(field);
+
+			// Parsed as a double with the current culture's number format.
+			return System.Convert.ToDouble(rescaleintercept);
+		}
+	}
+}

@@ -1,0 +1,23 @@
+using System;
+
+namespace Analysis.Library
+{
+	/// <summary>
+	/// RescaleSlope Conversion Class
+	/// </summary>
+	public class DICOMRescaleSlopeConversion : DICOMValueConversion
+	{
+		public DICOMRescaleSlopeConversion()
+			: base(new DICOMRescaleSlopeTag())
+		{
+		}
+
+		public override object Convert(IDICOMValueRepresentation representation, DICOMValueField field)
+		{
+			string rescaleslope = ToString(field);
+
+			// Parsed as a double with the current culture's number format.
+			return System.Convert.ToDouble(rescaleslope);
+		}
+	}
+}
