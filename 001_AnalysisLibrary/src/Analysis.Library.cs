@@ -2,7 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Windows.Forms;
-using MyResource;
+using SurgicalSystem;
 using System.Drawing;
 
 namespace Analysis.Library

@@ -1,6 +1,6 @@
 using System;
 using System.Xml;
-using MyResource;
+using SurgicalSystem;
 
 
 namespace Analysis.Library

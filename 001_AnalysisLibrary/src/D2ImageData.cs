@@ -448,6 +448,24 @@ namespace Analysis.Library
 		//  		Return value : void
 		//  		Parameters   : None
 		//  		Creation data: 2007/05/31
+		/// <summary>
+		/// Reads back what WriteXML writes, into this D2ImageData of the size already set: each
+		/// D&lt;row&gt;_&lt;column&gt; element gives one value.
+		/// </summary>
+		public void ReadXML(XmlTextReader reader)
+		{
+			while(reader.Name != typeof(D2ImageData).Name) reader.Read();
+			while(reader.Read())
+			{
+				if(reader.NodeType == XmlNodeType.Element && reader.LocalName.IndexOf(XMLLocalName_Unit) > 0)
+				{
+					string[] index = reader.LocalName.Substring(1).Split(XMLLocalName_Unit[0]);
+					this.data[System.Convert.ToInt32(index[0]) * this.dataSize.Width + System.Convert.ToInt32(index[1])] = System.Convert.ToInt16(reader.ReadString());
+				}
+				if(reader.NodeType == XmlNodeType.EndElement && reader.Name == typeof(D2ImageData).Name) return;
+			}
+		}
+
 		public void WriteXML(XmlTextWriter writer)
 		{
 			// D2ImageData element.

@@ -451,6 +451,24 @@ namespace Analysis.Library
             return maskdata;
         }
 
+        /// <summary>
+        /// Reads back what WriteXML writes, into this D2MaskData of the size already set: each
+        /// D&lt;row&gt;_&lt;column&gt; element gives one value.
+        /// </summary>
+        public void ReadXML(XmlTextReader reader)
+        {
+        	while(reader.Name != typeof(D2MaskData).Name) reader.Read();
+        	while(reader.Read())
+        	{
+        		if(reader.NodeType == XmlNodeType.Element && reader.LocalName.IndexOf(XMLLocalName_Unit) > 0)
+        		{
+        			string[] index = reader.LocalName.Substring(1).Split(XMLLocalName_Unit[0]);
+        			data[System.Convert.ToInt32(index[0]) * size.Width + System.Convert.ToInt32(index[1])] = System.Convert.ToByte(reader.ReadString());
+        		}
+        		if(reader.NodeType == XmlNodeType.EndElement && reader.Name == typeof(D2MaskData).Name) return;
+        	}
+        }
+
         public void WriteXML(XmlTextWriter writer)
         {
             Type type = typeof(D2MaskData);

@@ -441,6 +441,18 @@ namespace Analysis.Library {
 			}
 			return;
 		}
+		private void reverseMonochromeImage(ref short[] image){
+			// Mirrors the values within their own range, so the lowest MONOCHROME1 value (white)
+			// becomes the highest, as MONOCHROME2 reads it.
+			short max=short.MinValue,min=short.MaxValue;
+			for(int i=0;i<image.Length;i++){
+				if(image[i]>max) max=image[i];
+				if(image[i]<min) min=image[i];
+			}
+			for(int i=0;i<image.Length;i++){
+				image[i]=(short)(max+min-image[i]);
+			}
+		}
 		private byte[] getRGBImage(DICOMValueField field,int index,int size,int width,int height,int planarconfiguration,int samplesperpixel){
 			byte[] image=new byte[width*height*samplesperpixel];
 			if(planarconfiguration==0){ // passthrough

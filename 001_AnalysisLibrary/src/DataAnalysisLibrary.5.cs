@@ -2,7 +2,7 @@ using System;
 using System.Collections;
 using System.Windows.Forms;
 using System.Drawing;
-using MyResource;
+using SurgicalSystem;
 	
 namespace Analysis.Library{
 	/// <summary>

@@ -2,7 +2,7 @@ using System;
 
 namespace Analysis.Library
 {
-	public class DataAnalysisLibrary
+	public partial class DataAnalysisLibrary
 	{
 		/// <summary>
 		/// Stretches the values in place so the smallest becomes 0 and the largest 255. The array

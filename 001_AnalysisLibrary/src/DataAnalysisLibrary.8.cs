@@ -2,7 +2,7 @@ using System;
 using System.Collections;
 using System.Xml;
 using System.Windows.Forms;
-using MyResource;
+using SurgicalSystem;
 using Analysis.Library;
 
 namespace Analysis.Library {	

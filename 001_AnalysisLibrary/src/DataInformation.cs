@@ -1,6 +1,6 @@
 using System;
 using System.Xml;
-using MyResource;
+using SurgicalSystem;
 
 namespace Analysis.Library {
 	/// <summary>
@@ -59,6 +59,12 @@ namespace Analysis.Library {
 			sliceStep = slicestep;
 			pixelSize = pixelsize;
 			sliceThickness = 0;	//スライス厚
+		}
+
+		/// <summary>
+		/// An empty DataInformation whose values are set through the properties or ReadXML.
+		/// </summary>
+		public DataInformation(){
 		}
 		#endregion
 

@@ -120,8 +120,8 @@ namespace Analysis.Library
 
             // The new matrix replaces the caller's transform rather than composing with it. The
             // old transform is restored after drawing.
-            Matrix  formerMatrix = graphicsObject.Transform;
-            Matrix  matrix       = new Matrix();
+            System.Drawing.Drawing2D.Matrix  formerMatrix = graphicsObject.Transform;
+            System.Drawing.Drawing2D.Matrix  matrix       = new System.Drawing.Drawing2D.Matrix();
 
             matrix.Scale(txscale, tyscale);
             graphicsObject.Transform = matrix;

@@ -165,6 +165,15 @@ namespace Analysis.Library {
     }
 
     /// <summary>
+    /// プログレスの範囲と値をコントロールに反映します。
+    /// </summary>
+    private void setControl() {
+      progressBar.Minimum = progressMin;
+      progressBar.Maximum = progressMax;
+      progressReportRefresh();
+    }
+
+    /// <summary>
     /// プログレスをリフレッシュ
     /// </summary>
     private void progressReportRefresh() {

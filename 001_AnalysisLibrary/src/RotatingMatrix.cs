@@ -24,6 +24,20 @@ namespace Analysis.Library {
     private MethodInvoker update;
 
     /// <summary>
+    /// A unit rotation.
+    /// </summary>
+    public RotatingMatrix() : this(null, null) {
+      this.normal = new Matrix(MatrixSize);
+      this.inverse = new Matrix(MatrixSize);
+      this.SetUnit();
+    }
+
+    public RotatingMatrix(Matrix normal, Matrix inverse) {
+      this.normal = normal;
+      this.inverse = inverse;
+    }
+
+    /// <summary>
     /// 画像を再描画するためのメソッド
     /// </summary>
     public MethodInvoker Update {

@@ -205,7 +205,7 @@ namespace Analysis.Library
 		{
 			// Keeps select-all in step with the rows. Setting Checked in code raises no Click, so
 			// ListAllCheck is not re-run.
-			if (e == DICOMInformationListControl.ListCheckBoxKindEventArgs.SelectCheckBoxIsOnKind)
+			if (e == DICOMInformationListControl.ListCheckBoxKindEventArgs.AllChecked)
 			{
 				if (!checkBox_AllSelect.Checked) checkBox_AllSelect.Checked = true;
 			}

@@ -699,9 +699,9 @@ namespace Analysis.Library
 			// intensity; entry 0 is black and entry 254 is left at its default.
 			for(int index=1;index<maximum-1;index++)
 			{
-				hsi.Hue = (double)(maximum-2-index);
-				hsi.Saturation = (double)255;
-				hsi.Intensity = (double)255;
+				hsi.Hue = (int)(maximum-2-index);
+				hsi.Saturation = (int)255;
+				hsi.Intensity = (int)255;
 				colorarray[index] = hsi.ToColor();
 			}
 			MaskColorTable maskcolortable = new MaskColorTable(colorarray);

@@ -46,6 +46,13 @@ namespace Analysis.Library
 			this.calculateThreshold();
 		}
 		/// <summary>
+		/// A binarization threshold: the range runs from threshold up to max.
+		/// </summary>
+		public Threshold(short max, short min, short threshold) : this(max, min)
+		{
+			this.Refresh(threshold, max);
+		}
+		/// <summary>
 		/// Width starts at 1, never 0, matching the lower bound the setters enforce.
 		/// </summary>
 		public Threshold()
