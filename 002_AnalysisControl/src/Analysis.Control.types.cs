@@ -40,6 +40,10 @@ namespace Analysis.Control
 	public enum MouseTypes
 	{
 		/// <summary>
+		/// 未設定
+		/// </summary>
+		None = -1,
+		/// <summary>
 		/// WL-WWの調整モード
 		/// </summary>
 		WLWW = 0

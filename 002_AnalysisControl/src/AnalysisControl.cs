@@ -130,6 +130,56 @@ namespace  Analysis.Control
 		private VolumeAnalysisControl volumeAnalysisControl;
 		private ProgressMessageDialogForm dialogForm;
 		
+		public AnalysisControl()
+		{
+			InitializeComponent();
+
+			// The icons of the tool bar, the tabs and the delete labels are blank placeholders.
+			for(int i=0;i<8;i++)
+			{
+				this.imageList_Operation.Images.Add(new Bitmap(this.imageList_Operation.ImageSize.Width, this.imageList_Operation.ImageSize.Height));
+				this.imageList_Information.Images.Add(new Bitmap(this.imageList_Information.ImageSize.Width, this.imageList_Information.ImageSize.Height));
+			}
+
+			this.analysis = new Analysis();
+			this.trackPoints = new ArrayList();
+			// マスク値 1～5 の色は、マスク画像のカラーテーブルと同じ色
+			this.colorPalette = new Color[AnalysisInformation.MaxMaskValue];
+			for(int i=0;i<this.colorPalette.Length;i++)
+			{
+				this.colorPalette[i] = MaskColorTable.DeflautColors[i + 1];
+				Bitmap swatch = new Bitmap(this.imageList_MaskColor.ImageSize.Width, this.imageList_MaskColor.ImageSize.Height);
+				Graphics graphics = Graphics.FromImage(swatch);
+				graphics.Clear(this.colorPalette[i]);
+				graphics.Dispose();
+				this.imageList_MaskColor.Images.Add(swatch);
+			}
+			// WL/WW の１ピクセルあたりの変化量
+			this.variation = new Size(2, 2);
+
+			this.displayControl_A = new DisplayControl(this.analysis[(int)DisplayTypes.A], this.pictureBox_A);
+			this.displayControl_A.Dock = System.Windows.Forms.DockStyle.Fill;
+			this.displayControl_A.OnTaskEvent += new TaskEvent(this.reciveTaskEvent);
+			this.tabPage_DisplayA.Controls.Add(this.displayControl_A);
+			this.displayControl_B = new DisplayControl(this.analysis[(int)DisplayTypes.B], this.pictureBox_B);
+			this.displayControl_B.Dock = System.Windows.Forms.DockStyle.Fill;
+			this.displayControl_B.OnTaskEvent += new TaskEvent(this.reciveTaskEvent);
+			this.tabPage_DisplayB.Controls.Add(this.displayControl_B);
+
+			this.volumeAnalysisControl = new VolumeAnalysisControl();
+			this.volumeAnalysisControl.Dock = System.Windows.Forms.DockStyle.Fill;
+			this.volumeAnalysisControl.Analysis = this.analysis;
+			this.tabPage_Volume.Controls.Add(this.volumeAnalysisControl);
+
+			this.dialogForm = new ProgressMessageDialogForm();
+
+			this.listView_Image.AfterLabelEdit += new System.Windows.Forms.LabelEditEventHandler(this.listView_AfterLabelEdit);
+			this.listView_Mask.AfterLabelEdit += new System.Windows.Forms.LabelEditEventHandler(this.listView_AfterLabelEdit);
+
+			// 初期の操作モード（マウス）
+			this.setControlMouseEvent();
+			this.setContextMenu();
+		}
 
 		protected override void Dispose( bool disposing )
 		{
@@ -1039,11 +1089,11 @@ namespace  Analysis.Control
 			{
 				imagefile = new MultiSeriesDICOMImageFile(dialog.FileName);
 			}
-			else if(dialog.SelectedFileType == FileInformation.FileTypes.Fujifilm_CR)
+			else if(dialog.SelectedFileType == FileInformation.FileTypes.FSImage)
 			{
 				imagefile = new FSImageFile(dialog.FileName);
 			}
-			else if(dialog.SelectedFileType == FileInformation.FileTypes.Hitachi_Inf)
+			else if(dialog.SelectedFileType == FileInformation.FileTypes.InfImage)
 			{
 				imagefile = new InfImageFile(dialog.FileName);
 			}
@@ -1463,6 +1513,22 @@ namespace  Analysis.Control
 			margin = (MaskDataPack)this.targetData.WorkingMask.Data;
 			// Erasing paints mask value 0 with the same shape and size the brush would use.
 			margin.Mask[this.targetData.SliceNo].Add(r, (byte)0, this.brushShape);
+			if(margin.IsSaved)
+			{
+				margin.IsSaved = false;
+				this.refreshMaskListInformation();
+			}
+		}
+
+
+		/// <summary>
+		/// 鉛筆・バンドでなぞった輪郭の内側を、作業マスクの現在のスライスに書き込む。
+		/// </summary>
+		private void setPencilMask()
+		{
+			Point[] outline = this.convertDataOutLinePoints();
+			MaskDataPack margin = (MaskDataPack)this.targetData.WorkingMask.Data;
+			margin.Mask[this.targetData.SliceNo].Add(outline, margin.MaskValue);
 			if(margin.IsSaved)
 			{
 				margin.IsSaved = false;
@@ -2061,15 +2127,15 @@ namespace  Analysis.Control
 			SnakesRatioTypes ratio;
 			if(this.radioButton_Middle.Checked)
 			{
-				ratio = SnakesRatioTypes.Mo3;
+				ratio = SnakesRatioTypes.Middle;
 			}
 			else if(this.radioButton_Low.Checked)
 			{
-				ratio = SnakesRatioTypes.Mo2;
+				ratio = SnakesRatioTypes.Low;
 			}
 			else if(this.radioButton_High.Checked)
 			{
-				ratio = SnakesRatioTypes.Mo1;
+				ratio = SnakesRatioTypes.High;
 			}
 			else
 			{
@@ -2591,6 +2657,43 @@ namespace  Analysis.Control
 			this.refreshImage();
 		}
 
+		private void OperationModeMouse_MouseDown(object sender, System.Windows.Forms.MouseEventArgs e)
+		{
+			if(e.Button != MouseButtons.Left)
+			{
+				return;
+			}
+			if(e.Clicks != 1)
+			{
+				return;
+			}
+			AnalysisData data;
+			if(this.pictureBox_A == sender)
+			{
+				data = this.analysis[(int)DisplayTypes.A];
+			}
+			else if(this.pictureBox_B == sender)
+			{
+				data = this.analysis[(int)DisplayTypes.B];
+			}
+			else
+			{
+				return;
+			}
+			if(data.Image == null)
+			{
+				return;
+			}
+			// The drag measures from here, against the WL/WW in force at this press.
+			this.targetPictureBox = (PictureBox)sender;
+			this.targetData = data;
+			this.startPoint = new Point(e.X, e.Y);
+			this.startWindowLevel = data.Threshold.WindowLevel;
+			this.startWindowWidth = data.Threshold.WindowWidth;
+			this.mouseDownFlag = true;
+			this.targetPictureBox.Cursor = System.Windows.Forms.Cursors.SizeAll;
+		}
+
 		private void OperationModeMouse_MouseMove(object sender, System.Windows.Forms.MouseEventArgs e)
 		{
 			if(!this.mouseDownFlag)
@@ -2939,6 +3042,148 @@ namespace  Analysis.Control
 				// 諸処理を可能にする
 				this.enableControlState(true);
 			}
+		}
+
+		private void OperationModeBrush_MouseDown(object sender, System.Windows.Forms.MouseEventArgs e)
+		{
+			if(this.startBrush(sender, e))
+			{
+				this.setBrushMask(this.startPoint);
+				this.refreshWorkingMask();
+			}
+		}
+
+		private void OperationModeBrush_MouseMove(object sender, System.Windows.Forms.MouseEventArgs e)
+		{
+			if(this.moveBrush(sender, e))
+			{
+				this.setBrushMask(this.startPoint);
+				this.refreshWorkingMask();
+			}
+		}
+
+		private void OperationModeEraser_MouseDown(object sender, System.Windows.Forms.MouseEventArgs e)
+		{
+			if(this.startBrush(sender, e))
+			{
+				this.eraseBrushMask(this.startPoint);
+				this.refreshWorkingMask();
+			}
+		}
+
+		private void OperationModeEraser_MouseMove(object sender, System.Windows.Forms.MouseEventArgs e)
+		{
+			if(this.moveBrush(sender, e))
+			{
+				this.eraseBrushMask(this.startPoint);
+				this.refreshWorkingMask();
+			}
+		}
+
+		/// <summary>
+		/// ブラシ・消しゴムの開始。左ボタンで選択中の画面を押した時、作業マスクがあれば true
+		/// </summary>
+		private bool startBrush(object sender, System.Windows.Forms.MouseEventArgs e)
+		{
+			DisplayTypes target;
+			if(this.pictureBox_A == sender)
+			{
+				target = DisplayTypes.A;
+			}
+			else if(this.pictureBox_B == sender)
+			{
+				target = DisplayTypes.B;
+			}
+			else
+			{
+				return false;
+			}
+			// 選択された面ではなかったら処理を終了
+			if(this.selectDisplay != target)
+			{
+				return false;
+			}
+			if(e.Button != MouseButtons.Left)
+			{
+				return false;
+			}
+			if(e.Clicks != 1)
+			{
+				return false;
+			}
+			this.targetPictureBox = (PictureBox)sender;
+			this.targetData = this.analysis[(int)target];
+			if(this.targetData.Image == null)
+			{
+				this.targetData = null;
+				this.targetPictureBox = null;
+				return false;
+			}
+			if(this.targetData.WorkingMask == null)
+			{
+				MessageBox.Show("この画像にはマスクが設定されていません。\nマスクデータをリンクして下さい。", "マスクデータの未設定", MessageBoxButtons.OK, MessageBoxIcon.Information);
+				this.targetData = null;
+				this.targetPictureBox = null;
+				return false;
+			}
+			this.mouseDownFlag = true;
+			this.targetPictureBox.Cursor = System.Windows.Forms.Cursors.Hand;
+			this.startPoint = new Point(e.X, e.Y);
+			return true;
+		}
+
+		/// <summary>
+		/// ブラシ・消しゴムの移動。プレビューはカーソルに付いて行き、左ボタンを押したままなら true
+		/// </summary>
+		private bool moveBrush(object sender, System.Windows.Forms.MouseEventArgs e)
+		{
+			DisplayTypes target;
+			if(this.pictureBox_A == sender)
+			{
+				target = DisplayTypes.A;
+			}
+			else if(this.pictureBox_B == sender)
+			{
+				target = DisplayTypes.B;
+			}
+			else
+			{
+				return false;
+			}
+			if(this.selectDisplay != target)
+			{
+				return false;
+			}
+			this.startPoint = new Point(e.X, e.Y);
+			if(!this.mouseDownFlag || e.Button != MouseButtons.Left)
+			{
+				((PictureBox)sender).Refresh();
+				return false;
+			}
+			return true;
+		}
+
+		/// <summary>
+		/// 作業マスクを書き換えた後、その画面と、同じマスクの同じスライスを表示している画面を更新
+		/// </summary>
+		private void refreshWorkingMask()
+		{
+			this.targetData.RefreshImage();
+			DisplayTypes linkdisplay;
+			if(this.pictureBox_A == this.targetPictureBox)
+			{
+				linkdisplay = DisplayTypes.B;
+			}
+			else
+			{
+				linkdisplay = DisplayTypes.A;
+			}
+			int linkDisp = (int)linkdisplay;
+			if(this.analysis[linkDisp].LinkedNoMaskList(this.targetData.WorkingMask.Data.No) && this.analysis[linkDisp].SliceNo == this.targetData.SliceNo)
+			{
+				this.analysis[linkDisp].RefreshImage();
+			}
+			this.refreshImage();
 		}
 
 		private void OperationModeBrush_MouseUp(object sender, System.Windows.Forms.MouseEventArgs e)

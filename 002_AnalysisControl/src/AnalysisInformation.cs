@@ -413,6 +413,61 @@ namespace Analysis.Control
             this.AddMask(maskdata);
         }
 
+        /// <summary>
+        /// Reads the .mask XML that saveMaskInformation writes: the name, the slice count (the
+        /// Value element), the size, the header and one slice file name per slice.
+        /// </summary>
+        private void loadMaskInformation(string maskfilename, out DataInformation maskdata, out Size masksize, out int maskvalue)
+        {
+            maskdata = new DataInformation();
+            masksize = Size.Empty;
+            maskvalue = 0;
+            Parameter parameter = new Parameter();
+            parameter.Header = new HeaderInformation();
+            maskdata.Parameter = parameter;
+
+            XmlTextReader reader = new XmlTextReader(maskfilename);
+            try
+            {
+                while (reader.Read())
+                {
+                    if (reader.NodeType != XmlNodeType.Element)
+                    {
+                        continue;
+                    }
+                    string name = reader.LocalName;
+                    if (name.Equals(AnalysisInformation.xmlLocalNameMaskName))
+                    {
+                        maskdata.Name = reader.ReadString();
+                    }
+                    else if (name.Equals(AnalysisInformation.xmlLocalNameMaskValue))
+                    {
+                        maskvalue = Convert.ToInt32(reader.ReadString());
+                    }
+                    else if (name.Equals(AnalysisInformation.xmlLocalNameMaskWidth))
+                    {
+                        masksize.Width = Convert.ToInt32(reader.ReadString());
+                    }
+                    else if (name.Equals(AnalysisInformation.xmlLocalNameMaskHeight))
+                    {
+                        masksize.Height = Convert.ToInt32(reader.ReadString());
+                    }
+                    else if (name.Equals(typeof(HeaderInformation).Name))
+                    {
+                        parameter.Header.ReadXML(reader);
+                    }
+                    else if (name.StartsWith(AnalysisInformation.xmlElementSliceFileName) && name.Length > AnalysisInformation.xmlElementSliceFileName.Length)
+                    {
+                        parameter.Add(new DataParameter(reader.ReadString()));
+                    }
+                }
+            }
+            finally
+            {
+                reader.Close();
+            }
+        }
+
         private void loadMaskData(String directoryname, ref DataInformation maskdata, Size masksize, Int32 maskvalue)
         {
             D3MaskData masklist = new D3MaskData();

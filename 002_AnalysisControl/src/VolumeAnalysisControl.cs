@@ -62,6 +62,8 @@ namespace Analysis.Control
 		public VolumeAnalysisControl()
 		{
 			InitializeComponent();
+			// The button's icon is a blank placeholder.
+			imageList_VolumeAnalysis.Images.Add(new Bitmap(imageList_VolumeAnalysis.ImageSize.Width, imageList_VolumeAnalysis.ImageSize.Height));
 
 			analysis = null;
 
