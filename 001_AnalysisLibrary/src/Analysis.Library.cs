@@ -692,6 +692,38 @@ namespace Analysis.Library
 			//標準偏差
 			SD=(float)Math.Sqrt(dispersion);
 		}
+
+		/// <summary>
+		/// histogram[v-min] counts the values v of data, so it has max-min+1 bins. Values outside
+		/// min..max are not counted.
+		/// </summary>
+		public static void CalculateFrequency(short[] data,int min,int max,out int[] histogram)
+		{
+			histogram=new int[max-min+1];
+			for(int i=0;i<data.Length;i++)
+			{
+				if(data[i]>=min&&data[i]<=max)
+				{
+					histogram[data[i]-min]++;
+				}
+			}
+		}
+
+		/// <summary>
+		/// Counts data[0..count) into the given histogram, which is cleared first and indexed by
+		/// the value itself. Values beyond its bins are not counted.
+		/// </summary>
+		public static void CalculateFrequency(int count,short[] data,int[] histogram)
+		{
+			Array.Clear(histogram,0,histogram.Length);
+			for(int i=0;i<count;i++)
+			{
+				if(data[i]>=0&&data[i]<histogram.Length)
+				{
+					histogram[data[i]]++;
+				}
+			}
+		}
 		#endregion
 
 		#region Calculate threshold
@@ -939,6 +971,56 @@ namespace Analysis.Library
 		{
 			// Passes 1000 as radius.
 			CalculateGradient(data,width,hight,out min,out max,out gradient,1000);
+		}
+
+		/// <summary>
+		/// Roberts cross: pixel (x,y) takes the length of the two diagonal differences of its 2x2
+		/// block to the lower right. gradient is row-major, x + y*width, and min and max are its
+		/// range. The last row and column stay 0, and so do blocks that reach outside the disk of
+		/// the short[,] filters (twice the distance from the centre compared with radius).
+		/// </summary>
+		public static void CalculateGradient(short[,] data,
+			int width,
+			int hight,
+			out float min,
+			out float max,
+			out float[] gradient,
+			int radius)
+		{
+			int i,j;
+			float r,d1,d2;
+			byte[,] m=new byte[width,hight];
+			PointF cr=new PointF((width-1)/2F,(hight-1)/2F);
+			for(i=0;i<width;i++)
+			{
+				for(j=0;j<hight;j++)
+				{
+					r=(float)Math.Sqrt((i-cr.X)*(i-cr.X)+(j-cr.Y)*(j-cr.Y))*2;
+					if(r>radius)
+					{
+						m[i,j]=0;
+					}
+					else
+					{
+						m[i,j]=1;
+					}
+				}
+			}
+
+			gradient=new float[width*hight];
+			for(i=0;i<width-1;i++)
+			{
+				for(j=0;j<hight-1;j++)
+				{
+					if(m[i,j]*m[i+1,j]*m[i,j+1]*m[i+1,j+1]!=0)
+					{
+						d1=data[i,j]-data[i+1,j+1];
+						d2=data[i+1,j]-data[i,j+1];
+						gradient[i+j*width]=(float)Math.Sqrt(d1*d1+d2*d2);
+					}
+				}
+			}
+			GetMaxMinValue(gradient,out min,out max);
 		}
 
 		public static void GetHighGradient(float[] gradient,

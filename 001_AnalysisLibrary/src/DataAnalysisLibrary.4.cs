@@ -492,6 +492,53 @@ namespace Analysis.Library
 		}
 
 		/// <summary>
+		/// Find the centroid of the area enclosed by a closed contour
+		/// </summary>
+		/// <param name="contour">Contour points in image coordinates, in order along the contour</param>
+		/// <param name="center">Return the centroid, rounded to the nearest pixel</param>
+		public static void GetCenter(Point[] contour, out Point center)
+		{
+			int len = contour.Length;
+			double area = 0;
+			double X = 0;
+			double Y = 0;
+			double cross;
+
+			// Shoelace formula over the edges, the last point joined back to the first. area is
+			// twice the signed area, so the centroid is the weighted sum divided by 3*area.
+			for (int i = 0; i < len; i++)
+			{
+				Point p = contour[i];
+				Point q = contour[(i + 1) % len];
+				cross = (double)p.X * q.Y - (double)q.X * p.Y;
+				area += cross;
+				X += (p.X + q.X) * cross;
+				Y += (p.Y + q.Y) * cross;
+			}
+
+			if (area != 0)
+			{
+				X = X / (3 * area);
+				Y = Y / (3 * area);
+			}
+			else
+			{
+				// A contour that encloses no area falls back to the mean of its points.
+				X = 0;
+				Y = 0;
+				for (int i = 0; i < len; i++)
+				{
+					X += contour[i].X;
+					Y += contour[i].Y;
+				}
+				X = X / len;
+				Y = Y / len;
+			}
+
+			center = new Point((int)(X + 0.5), (int)(Y + 0.5));
+		}
+
+		/// <summary>
 		/// Calculate radius of a circle
 		/// </summary>
 		/// <param name="splinedata">Spline interpolated data</param>
@@ -1224,6 +1271,41 @@ namespace Analysis.Library
 			gradE[width - 1, height - 1].Y = gradientnorm[width - 1, height - 1] - gradientnorm[width - 1, height - 2];
 		}
 
+		/// <summary>
+		/// Estimate the tension, the weight of the gradient of energy in the evolution equation.
+		/// Only pixels where that force acts count: inside the FOV, and neither background nor
+		/// edge. The tension scales the largest force among them to edgeForceNormalization, and
+		/// is 0 when there is none.
+		/// </summary>
+		/// <param name="gradE">Gradient of energy</param>
+		/// <param name="bgsignal">Background flag</param>
+		/// <param name="edgesignal">Edge flag</param>
+		/// <param name="fov">Flag of FOV</param>
+		/// <param name="tension">Return tension</param>
+		public static void CalculateGradientOfEnergy(PointF[,] gradE, byte[,] bgsignal, byte[,] edgesignal, byte[,] fov, out float tension)
+		{
+			int width = gradE.GetLength(0);
+			int height = gradE.GetLength(1);
+
+			float maxgrad = 0;
+
+			for (int i = 0; i < width; i++)
+			{
+				for (int j = 0; j < height; j++)
+				{
+					if (fov[i, j] == 1 && bgsignal[i, j] == 0 && edgesignal[i, j] == 0)
+					{
+						maxgrad = Math.Max(maxgrad, (float)Math.Sqrt(gradE[i, j].X * gradE[i, j].X + gradE[i, j].Y * gradE[i, j].Y));
+					}
+				}
+			}
+
+			if (maxgrad > 0)
+				tension = edgeForceNormalization / maxgrad;
+			else
+				tension = 0;
+		}
+
 		#endregion
 
 		#region Data Analysis
@@ -1308,6 +1390,76 @@ namespace Analysis.Library
 			}
 
 			innerHist = null;
+		}
+
+		/// <summary>
+		/// Make the masks of the zone inside a contour and of the band along it. The band
+		/// (doughnut) is what an elliptic brush of the given radii paints when stamped on every
+		/// contour point; the cavity is the inside of the contour, the contour included, less the
+		/// band. Both are width x height, row-major, with value 1.
+		/// </summary>
+		/// <param name="contour">Closed contour in image coordinates, with neighbouring points adjacent</param>
+		/// <param name="width">Width of image</param>
+		/// <param name="height">Height of image</param>
+		/// <param name="brushradius">Radii of the brush along x and y</param>
+		/// <param name="cavity">Return mask of the inner zone</param>
+		/// <param name="doughnut">Return mask of the band</param>
+		public static void GetMaskedRegion(Point[] contour, int width, int height, Size brushradius, out D2MaskData cavity, out D2MaskData doughnut)
+		{
+			Size size = new Size(width, height);
+			cavity = new D2MaskData(size);
+			doughnut = new D2MaskData(size);
+
+			int len = contour.Length;
+			int rx = brushradius.Width;
+			int ry = brushradius.Height;
+			ArrayList crossings = new ArrayList();
+
+			// The inside is filled row by row. Row y meets the contour edges at the crossings, and
+			// the pixels from the 1st to the 2nd, the 3rd to the 4th and so on are inside. An edge
+			// counts for y0 <= y < y1 only, so a vertex lying on the row is met once.
+			for (int y = 0; y < height; y++)
+			{
+				crossings.Clear();
+				for (int i = 0; i < len; i++)
+				{
+					Point p = contour[i];
+					Point q = contour[(i + 1) % len];
+					if ((p.Y <= y && y < q.Y) || (q.Y <= y && y < p.Y))
+						crossings.Add(p.X + (float)(y - p.Y) * (q.X - p.X) / (q.Y - p.Y));
+				}
+				crossings.Sort();
+				for (int k = 0; k + 1 < crossings.Count; k += 2)
+				{
+					int xs = Math.Max((int)Math.Ceiling((float)crossings[k]), 0);
+					int xe = Math.Min((int)Math.Floor((float)crossings[k + 1]), width - 1);
+					for (int x = xs; x <= xe; x++)
+						cavity[x + y * width] = 1;
+				}
+			}
+
+			for (int i = 0; i < len; i++)
+			{
+				Point p = contour[i];
+				if (p.X >= 0 && p.X < width && p.Y >= 0 && p.Y < height)
+					cavity[p.X + p.Y * width] = 1;
+
+				// The brush covers (dx/rx)^2 + (dy/ry)^2 <= 1, compared without division.
+				for (int dx = -rx; dx <= rx; dx++)
+				{
+					for (int dy = -ry; dy <= ry; dy++)
+					{
+						if ((float)dx * dx * ry * ry + (float)dy * dy * rx * rx > (float)rx * rx * ry * ry)
+							continue;
+						int x = p.X + dx;
+						int y = p.Y + dy;
+						if (x >= 0 && x < width && y >= 0 && y < height)
+							doughnut[x + y * width] = 1;
+					}
+				}
+			}
+
+			cavity.Remove(doughnut);
 		}
 
 		/// <summary>

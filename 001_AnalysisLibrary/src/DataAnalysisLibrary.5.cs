@@ -998,6 +998,73 @@ namespace Analysis.Library{
 
 		
 		/// <summary>
+		/// 係数行列(剛性行列)の作成
+		/// Point i = layer*points + p of the lattice net; each layer is a closed ring along p.
+		/// Row i holds the stencil of CalculateNextPoints2D with a = alpha[i] (membrane) and
+		/// b = beta[i] (thin plate): 4a+20b on the diagonal, -(a+8b) for the four direct
+		/// neighbours, 2b for the four diagonal ones and b for the points two steps away, so
+		/// SolveEvolutionEquation is its implicit form. Inward of layer 0 lies the centre, whose
+		/// offset is 0, so those entries drop out. The outermost layer is a free edge: 3a+13b on
+		/// the diagonal and -(a+6b) along the ring, and the layer next to it takes -(a+7b) outward.
+		/// </summary>
+		public static float[,] Coefficient(float[] alpha, float[] beta, int layers, int points){
+			int N = alpha.Length;
+			float[,] A = new float[N, N];
+			
+			for(int c=0; c<layers; c++){
+				for(int p=0; p<points; p++){
+					int i = c*points + p;
+					float a = alpha[i];
+					float b = beta[i];
+					// 同じ層の前後の点(環状)
+					int pm1 = c*points + (p + points - 1) % points;
+					int pp1 = c*points + (p + 1) % points;
+					int pm2 = c*points + (p + points - 2) % points;
+					int pp2 = c*points + (p + 2) % points;
+					
+					// += keeps the weights right when a short ring makes neighbours coincide.
+					if(c == layers-1){
+						A[i,i] += 3*a + 13*b;
+						A[i,pm1] -= a + 6*b;
+						A[i,pp1] -= a + 6*b;
+					}
+					else{
+						A[i,i] += 4*a + 20*b;
+						A[i,pm1] -= a + 8*b;
+						A[i,pp1] -= a + 8*b;
+					}
+					A[i,pm2] += b;
+					A[i,pp2] += b;
+					
+					// 内側の層
+					if(c >= 1){
+						A[i,i-points] -= a + 8*b;
+						A[i,pm1-points] += 2*b;
+						A[i,pp1-points] += 2*b;
+					}
+					if(c >= 2){
+						A[i,i-2*points] += b;
+					}
+					// 外側の層
+					if(c+1 < layers){
+						if(c+1 == layers-1)
+							A[i,i+points] -= a + 7*b;
+						else
+							A[i,i+points] -= a + 8*b;
+						A[i,pm1+points] += 2*b;
+						A[i,pp1+points] += 2*b;
+					}
+					if(c+2 < layers){
+						A[i,i+2*points] += b;
+					}
+				}
+			}
+			
+			return A;
+		}
+
+		
+		/// <summary>
 		/// 多峰性分布の分離
 		/// </summary>
 		public static float SeparateMottledAppearance(int im, int jm, short[,] brightG, Point[] LP, Point ct){

@@ -278,6 +278,69 @@ namespace Analysis.Library
 		}
 
 		/// <summary>
+		/// Lanser correction of a Deriche gradient, in place. The separable filter answers a
+		/// straight step edge whose normal lies at angle phi with the strength I(phi), the integral
+		/// of f(t sin phi) f(t cos phi) dt, where f(x) = e^(-gamma|x|)(gamma sin(omega|x|) +
+		/// omega cos(omega x)) is the smoothing kernel whose derivative the edge filter is. Each
+		/// vector is scaled by I(0)/I(phi), which keeps its direction and makes the strength the
+		/// same in every direction. A null grad, from invalid parameters, is left alone.
+		/// </summary>
+		public static void CorrectionOfLanser(PointF[] grad, float gamma, float omega)
+		{
+			if (grad == null) return;
+
+			double g2 = gamma * gamma;
+			double w2 = omega * omega;
+			// I(0) = f(0) times the integral of f.
+			double i0 = 4 * gamma * w2 / (g2 + w2);
+			double m, a, b, p, q1, q2, iphi;
+			for (int k=0; k<grad.Length; k++)
+			{
+				m = Math.Sqrt(grad[k].X*grad[k].X+grad[k].Y*grad[k].Y);
+				if (m == 0) continue;
+				// a = |sin phi| and b = |cos phi| of the gradient direction.
+				a = Math.Abs(grad[k].Y) / m;
+				b = Math.Abs(grad[k].X) / m;
+				// The kernel product is e^(-pt) times cos(q1 t), cos(q2 t) and sin(q2 t), whose
+				// integrals over t >= 0 are p/(p²+q²) and q/(p²+q²).
+				p = gamma * (a + b);
+				q1 = omega * (a - b);
+				q2 = omega * (a + b);
+				iphi = (g2 + w2) * p / (p*p + q1*q1) + (w2 - g2) * p / (p*p + q2*q2)
+					+ 2 * gamma * omega * q2 / (p*p + q2*q2);
+				grad[k].X = (float)(grad[k].X * i0 / iphi);
+				grad[k].Y = (float)(grad[k].Y * i0 / iphi);
+			}
+		}
+
+		/// <summary>
+		/// The two-dimensional gradient, grad[x, y], is corrected through the flat overload.
+		/// </summary>
+		public static void CorrectionOfLanser(PointF[,] grad, float gamma, float omega)
+		{
+			if (grad == null) return;
+
+			int width = grad.GetLength(0);
+			int height = grad.GetLength(1);
+			PointF[] flat = new PointF[width*height];
+			for (int i=0; i<width; i++)
+			{
+				for (int j=0; j<height; j++)
+				{
+					flat[i+j*width] = grad[i, j];
+				}
+			}
+			CorrectionOfLanser(flat, gamma, omega);
+			for (int i=0; i<width; i++)
+			{
+				for (int j=0; j<height; j++)
+				{
+					grad[i, j] = flat[i+j*width];
+				}
+			}
+		}
+
+		/// <summary>
 		/// Edge strength is the gradient magnitude sqrt(gx²+gy²) at each pixel. The gradient array
 		/// is row-major, index = i + j*width.
 		/// </summary>

@@ -130,10 +130,131 @@ namespace Analysis.Library
                         //四捨五入
                         B[m, n] = (short)(D[m, n] - 0.5F);
         }
+        /// <summary>
+        /// A 3x3 mean weighted by exp(-(dx*dx+dy*dy)/(2*sigma*sigma)) and divided by the sum of
+        /// the weights. Pixels whose window reaches the border or leaves the disk are copied.
+        /// </summary>
+        public static void FilterGaussian(float[,] A, float[,] B, float sigma, int radius)
+        {
+            //ガウシアンフィルター
+            if (A.GetLength(0) != B.GetLength(0))
+                //AとBの配列の長さが異なる
+                return;
+            if (A.GetLength(1) != B.GetLength(1))
+                return;
+
+            float d;
+            float r;
+            byte[,] m = new byte[A.GetLength(0), A.GetLength(1)];
+            PointF cr = new PointF();
+            cr.X = (A.GetLength(0) - 1) / 2F;
+            cr.Y = (A.GetLength(1) - 1) / 2F;
+            for (int i = 0; i < A.GetLength(0); i++)
+                for (int j = 0; j < A.GetLength(1); j++) {
+                    r = (float)Math.Sqrt((i - cr.X) * (i - cr.X) + (j - cr.Y) * (j - cr.Y)) * 2;
+                    if (r > radius)
+                        m[i, j] = 0;
+                    else
+                        m[i, j] = 1;
+                }
+            float[,] w = new float[3, 3];
+            float k = 0;
+            for (int dx = -1; dx <= 1; dx++)
+                for (int dy = -1; dy <= 1; dy++) {
+                    w[dx + 1, dy + 1] = (float)Math.Exp(-(dx * dx + dy * dy) / (2 * sigma * sigma));
+                    k += w[dx + 1, dy + 1];
+                }
+
+            for (int i = 0; i < A.GetLength(0); i++)
+                for (int j = 0; j < A.GetLength(1); j++)
+                    B[i, j] = A[i, j];
+            for (int i = 1; i < A.GetLength(0) - 1; i++)
+                for (int j = 1; j < A.GetLength(1) - 1; j++) {
+                    //周辺がRadius以内ならガウシアンフィルターをかける
+                    byte n = 1;
+                    for (int dx = -1; dx <= 1; dx++)
+                        for (int dy = -1; dy <= 1; dy++)
+                            n *= m[i + dx, j + dy];
+                    if (n != 0) {
+                        d = 0;
+                        for (int dx = -1; dx <= 1; dx++)
+                            for (int dy = -1; dy <= 1; dy++)
+                                d += w[dx + 1, dy + 1] * A[i + dx, j + dy];
+                        B[i, j] = d / k;
+                    }
+                }
+        }
         public static void FilterGaussian(float[, ,] A, short[,] B)
         {
             //ガウシアンフィルター
             FilterGaussian(A, B, 1000);
+        }
+        /// <summary>
+        /// The three planes are pooled into one 3x3x3 window around plane 1, weighted by
+        /// exp(-(dx*dx+dy*dy+dz*dz)/2) (sigma 1) and divided by the sum of the weights. Border
+        /// pixels and pixels outside the disk take plane 1. The result is rounded away from zero.
+        /// </summary>
+        public static void FilterGaussian(float[, ,] A, short[,] B, int radius)
+        {
+            //ガウシアンフィルター
+            if (A.GetLength(0) != B.GetLength(0))
+                //AとBの配列の長さが異なる
+                return;
+            if (A.GetLength(1) != B.GetLength(1))
+                return;
+            if (A.GetLength(2) != 3)
+                return;
+
+            float[,] C = new float[A.GetLength(0), A.GetLength(1)];
+            float d;
+            float r;
+            byte[,] m = new byte[A.GetLength(0), A.GetLength(1)];
+            PointF cr = new PointF();
+            cr.X = (A.GetLength(0) - 1) / 2F;
+            cr.Y = (A.GetLength(1) - 1) / 2F;
+            for (int i = 0; i < A.GetLength(0); i++)
+                for (int j = 0; j < A.GetLength(1); j++) {
+                    r = (float)Math.Sqrt((i - cr.X) * (i - cr.X) + (j - cr.Y) * (j - cr.Y)) * 2;
+                    if (r > radius)
+                        m[i, j] = 0;
+                    else
+                        m[i, j] = 1;
+                }
+            float[, ,] w = new float[3, 3, 3];
+            float k = 0;
+            for (int dx = -1; dx <= 1; dx++)
+                for (int dy = -1; dy <= 1; dy++)
+                    for (int dz = 0; dz < 3; dz++) {
+                        w[dx + 1, dy + 1, dz] = (float)Math.Exp(-(dx * dx + dy * dy + (dz - 1) * (dz - 1)) / 2.0);
+                        k += w[dx + 1, dy + 1, dz];
+                    }
+
+            for (int i = 0; i < A.GetLength(0); i++)
+                for (int j = 0; j < A.GetLength(1); j++)
+                    C[i, j] = A[i, j, 1];
+            for (int i = 1; i < A.GetLength(0) - 1; i++)
+                for (int j = 1; j < A.GetLength(1) - 1; j++) {
+                    //周辺がRadius以内ならガウシアンフィルターをかける
+                    byte n = 1;
+                    for (int dx = -1; dx <= 1; dx++)
+                        for (int dy = -1; dy <= 1; dy++)
+                            n *= m[i + dx, j + dy];
+                    if (n != 0) {
+                        d = 0;
+                        for (int dx = -1; dx <= 1; dx++)
+                            for (int dy = -1; dy <= 1; dy++)
+                                for (int dz = 0; dz < 3; dz++)
+                                    d += w[dx + 1, dy + 1, dz] * A[i + dx, j + dy, dz];
+                        C[i, j] = d / k;
+                    }
+                }
+            //結果をB[,]にコピー
+            for (int i = 0; i < A.GetLength(0); i++)
+                for (int j = 0; j < A.GetLength(1); j++)
+                    if (C[i, j] >= 0)
+                        B[i, j] = (short)(C[i, j] + 0.5F);
+                    else
+                        B[i, j] = (short)(C[i, j] - 0.5F);
         }
         public static void FilterGaussian(float[, ,] A)
         {
@@ -212,10 +333,111 @@ namespace Analysis.Library
                         //四捨五入
                         B[m, n] = (short)(D[m, n] - 0.5F);
         }
+        /// <summary>
+        /// The 8-neighbour Laplacian of the D2ImageData overload: the sum of the eight neighbours
+        /// minus 8 times the centre. Border pixels and pixels whose window leaves the disk are 0.
+        /// </summary>
+        public static void FilterLaplacian(float[,] A, float[,] B, int radius)
+        {
+            //ラプラシアンフィルター
+            if (A.GetLength(0) != B.GetLength(0))
+                //AとBの配列の長さが異なる
+                return;
+            if (A.GetLength(1) != B.GetLength(1))
+                return;
+
+            float d;
+            float r;
+            byte[,] m = new byte[A.GetLength(0), A.GetLength(1)];
+            PointF cr = new PointF();
+            cr.X = (A.GetLength(0) - 1) / 2F;
+            cr.Y = (A.GetLength(1) - 1) / 2F;
+            for (int i = 0; i < A.GetLength(0); i++)
+                for (int j = 0; j < A.GetLength(1); j++) {
+                    r = (float)Math.Sqrt((i - cr.X) * (i - cr.X) + (j - cr.Y) * (j - cr.Y)) * 2;
+                    if (r > radius)
+                        m[i, j] = 0;
+                    else
+                        m[i, j] = 1;
+                }
+
+            for (int i = 0; i < A.GetLength(0); i++)
+                for (int j = 0; j < A.GetLength(1); j++)
+                    B[i, j] = 0;
+            for (int i = 1; i < A.GetLength(0) - 1; i++)
+                for (int j = 1; j < A.GetLength(1) - 1; j++) {
+                    //周辺がRadius以内ならラプラシアンフィルターをかける
+                    byte n = 1;
+                    for (int dx = -1; dx <= 1; dx++)
+                        for (int dy = -1; dy <= 1; dy++)
+                            n *= m[i + dx, j + dy];
+                    if (n != 0) {
+                        d = -9 * A[i, j];
+                        for (int dx = -1; dx <= 1; dx++)
+                            for (int dy = -1; dy <= 1; dy++)
+                                d += A[i + dx, j + dy];
+                        B[i, j] = d;
+                    }
+                }
+        }
         public static void FilterLaplacian(float[, ,] A, short[,] B)
         {
             FilterLaplacian(A, B, 1000);
             return;
+        }
+        /// <summary>
+        /// The three planes are pooled: the sum of the 26 neighbours of plane 1's pixel in the
+        /// 3x3x3 window minus 26 times that pixel, rounded away from zero. Border pixels and pixels
+        /// whose window leaves the disk are 0.
+        /// </summary>
+        public static void FilterLaplacian(float[, ,] A, short[,] B, int radius)
+        {
+            //ラプラシアンフィルター
+            if (A.GetLength(0) != B.GetLength(0))
+                //AとBの配列の長さが異なる
+                return;
+            if (A.GetLength(1) != B.GetLength(1))
+                return;
+            if (A.GetLength(2) != 3)
+                return;
+
+            float d;
+            float r;
+            byte[,] m = new byte[A.GetLength(0), A.GetLength(1)];
+            PointF cr = new PointF();
+            cr.X = (A.GetLength(0) - 1) / 2F;
+            cr.Y = (A.GetLength(1) - 1) / 2F;
+            for (int i = 0; i < A.GetLength(0); i++)
+                for (int j = 0; j < A.GetLength(1); j++) {
+                    r = (float)Math.Sqrt((i - cr.X) * (i - cr.X) + (j - cr.Y) * (j - cr.Y)) * 2;
+                    if (r > radius)
+                        m[i, j] = 0;
+                    else
+                        m[i, j] = 1;
+                }
+
+            for (int i = 0; i < B.GetLength(0); i++)
+                for (int j = 0; j < B.GetLength(1); j++)
+                    B[i, j] = 0;
+            for (int i = 1; i < A.GetLength(0) - 1; i++)
+                for (int j = 1; j < A.GetLength(1) - 1; j++) {
+                    //周辺がRadius以内ならラプラシアンフィルターをかける
+                    byte n = 1;
+                    for (int dx = -1; dx <= 1; dx++)
+                        for (int dy = -1; dy <= 1; dy++)
+                            n *= m[i + dx, j + dy];
+                    if (n != 0) {
+                        d = -27 * A[i, j, 1];
+                        for (int dx = -1; dx <= 1; dx++)
+                            for (int dy = -1; dy <= 1; dy++)
+                                for (int dz = 0; dz < 3; dz++)
+                                    d += A[i + dx, j + dy, dz];
+                        if (d >= 0)
+                            B[i, j] = (short)(d + 0.5F);
+                        else
+                            B[i, j] = (short)(d - 0.5F);
+                    }
+                }
         }
         public static void FilterMedian(short[] A, int width, int height)
         {
@@ -880,6 +1102,82 @@ namespace Analysis.Library
         {
             //エッジ保存平滑化
             FilterEdgeSaveSmoothing(A, B, 1000);
+        }
+        /// <summary>
+        /// Edge-preserving smoothing with the 3x3 windows of the D2ImageData overload at N = 1:
+        /// each of the nine windows holding the pixel gives a plain mean and spread (mean squared
+        /// deviation), and the pixel takes the mean of the window with the smallest spread, the
+        /// later window on a tie, rounded away from zero. The windows reach 2 pixels, so the two
+        /// outer rings and pixels whose 5x5 reach leaves the disk are copied from A.
+        /// </summary>
+        public static void FilterEdgeSaveSmoothing(short[,] A, short[,] B, int radius)
+        {
+            //エッジ保存平滑化
+            if (A.GetLength(0) != B.GetLength(0))
+                //AとBの配列の長さが異なる
+                return;
+            if (A.GetLength(1) != B.GetLength(1))
+                return;
+
+            float s;
+            float v;
+            float e;
+            float smin;
+            float vmin;
+            float r;
+            byte[,] m = new byte[A.GetLength(0), A.GetLength(1)];
+            PointF cr = new PointF();
+            cr.X = (A.GetLength(0) - 1) / 2F;
+            cr.Y = (A.GetLength(1) - 1) / 2F;
+            for (int i = 0; i < A.GetLength(0); i++)
+                for (int j = 0; j < A.GetLength(1); j++) {
+                    r = (float)Math.Sqrt((i - cr.X) * (i - cr.X) + (j - cr.Y) * (j - cr.Y)) * 2;
+                    if (r > radius)
+                        m[i, j] = 0;
+                    else
+                        m[i, j] = 1;
+                }
+
+            for (int i = 0; i < A.GetLength(0); i++)
+                for (int j = 0; j < A.GetLength(1); j++)
+                    B[i, j] = A[i, j];
+            for (int i = 2; i < A.GetLength(0) - 2; i++)
+                for (int j = 2; j < A.GetLength(1) - 2; j++) {
+                    //周辺がRadius以内ならエッジ保存平滑化をかける
+                    byte k = 1;
+                    for (int dx = -2; dx <= 2; dx++)
+                        for (int dy = -2; dy <= 2; dy++)
+                            k *= m[i + dx, j + dy];
+                    if (k == 0)
+                        continue;
+                    smin = A[i, j];
+                    vmin = float.MaxValue;
+                    // Window centres (i+p, j+q), in the same order as the candidate slots of the
+                    // D2ImageData overload: p inner, q outer.
+                    for (int q = -1; q <= 1; q++)
+                        for (int p = -1; p <= 1; p++) {
+                            s = 0;
+                            for (int dx = -1; dx <= 1; dx++)
+                                for (int dy = -1; dy <= 1; dy++)
+                                    s += A[i + p + dx, j + q + dy];
+                            s /= 9;
+                            v = 0;
+                            for (int dx = -1; dx <= 1; dx++)
+                                for (int dy = -1; dy <= 1; dy++) {
+                                    e = A[i + p + dx, j + q + dy] - s;
+                                    v += e * e;
+                                }
+                            v /= 9;
+                            if (v <= vmin) {
+                                vmin = v;
+                                smin = s;
+                            }
+                        }
+                    if (smin >= 0)
+                        B[i, j] = (short)(smin + 0.5F);
+                    else
+                        B[i, j] = (short)(smin - 0.5F);
+                }
         }
         /// <summary>
         /// Each output cell is the mean of a 2x2 block, rounded away from zero. An odd last row or
@@ -1902,6 +2200,55 @@ namespace Analysis.Library
                                 data_out[s][i + y + (j + z) * width] = d;
                     }
             }
+        }
+        /// <summary>
+        /// Prewitt gradient of a flat, row-major image: data_out[x + y*width] has X = gx, the
+        /// right column minus the left one, and Y = gy, the lower row minus the upper one, over
+        /// the 3x3 window with weights 1, 1, 1. Border pixels stay 0.
+        /// </summary>
+        public static void FilterPrewitt(D2ImageData data_in, out PointF[] data_out)
+        {
+            //プレウィットフィルター
+            int width = data_in.DataSize.Width;
+            int height = data_in.DataSize.Height;
+
+            data_out = new PointF[width * height];
+
+            for (int x = 1; x < width - 1; x++)
+                for (int y = 1; y < height - 1; y++) {
+                    float gx = 0;
+                    float gy = 0;
+                    for (int d = -1; d <= 1; d++) {
+                        gx += data_in[x + 1 + (y + d) * width] - data_in[x - 1 + (y + d) * width];
+                        gy += data_in[x + d + (y + 1) * width] - data_in[x + d + (y - 1) * width];
+                    }
+                    data_out[x + y * width].X = gx;
+                    data_out[x + y * width].Y = gy;
+                }
+        }
+        /// <summary>
+        /// Sobel gradient, laid out as FilterPrewitt, with weights 1, 2, 1 across the difference.
+        /// </summary>
+        public static void FilterSobel(D2ImageData data_in, out PointF[] data_out)
+        {
+            //ソーベルフィルター
+            int width = data_in.DataSize.Width;
+            int height = data_in.DataSize.Height;
+
+            data_out = new PointF[width * height];
+
+            for (int x = 1; x < width - 1; x++)
+                for (int y = 1; y < height - 1; y++) {
+                    float gx = 0;
+                    float gy = 0;
+                    for (int d = -1; d <= 1; d++) {
+                        int w = 2 - Math.Abs(d);
+                        gx += w * (data_in[x + 1 + (y + d) * width] - data_in[x - 1 + (y + d) * width]);
+                        gy += w * (data_in[x + d + (y + 1) * width] - data_in[x + d + (y - 1) * width]);
+                    }
+                    data_out[x + y * width].X = gx;
+                    data_out[x + y * width].Y = gy;
+                }
         }
         public static void FilterDeriche(D2ImageData data_in, out PointF[] data_out, float alpha)
         {

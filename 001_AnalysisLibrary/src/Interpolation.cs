@@ -795,6 +795,71 @@ namespace Analysis.Library
 		}
 
 		/// <summary>
+		/// The linear twin of MakeSplineInterpolation4: each vertex and the 4-connected points up
+		/// to the next vertex are appended, the next vertex itself being left to its own segment,
+		/// so the last vertex is not added. Each segment steps along its longer axis with
+		/// GetLinear; a diagonal step passes through the pixel at the new position on that axis.
+		/// </summary>
+		/// <param name="inputdata">(x,y)座標データ</param>
+		/// <param name="outputdata">多角形辺を形成する多角形頂点データ</param>
+		/// <param name="index">When not null, index[k] receives the position of vertex k in outputdata</param>
+		public static void MakeLinearInterpolation4(Point[] inputdata,ArrayList outputdata,short[] index)
+		{
+			int start = outputdata.Count;
+
+			for(int k = 0; k < inputdata.Length - 1; k++)
+			{
+				Point p0 = inputdata[k];
+				Point p1 = inputdata[k+1];
+				int dx = p1.X - p0.X;
+				int dy = p1.Y - p0.Y;
+				bool xmajor = Math.Abs(dx) >= Math.Abs(dy);
+				int n = Math.Max(Math.Abs(dx), Math.Abs(dy));
+
+				// A vertex equal to the next one adds nothing, so both share one position.
+				if(index != null && k < index.Length)
+					index[k] = (short)outputdata.Count;
+
+				Point prev = p0;
+				for(int t = 0; t <= n; t++)
+				{
+					Point q;
+					if(xmajor)
+					{
+						q = new Point(p0.X + t * Math.Sign(dx), 0);
+						q.Y = GetLinear(p0.X, p1.X, p0.Y, p1.Y, q.X);
+					}
+					else
+					{
+						q = new Point(0, p0.Y + t * Math.Sign(dy));
+						q.X = GetLinear(p0.Y, p1.Y, p0.X, p1.X, q.Y);
+					}
+					if(q.X != prev.X && q.Y != prev.Y)
+					{
+						if(xmajor)
+							outputdata.Add(new Point(q.X, prev.Y));
+						else
+							outputdata.Add(new Point(prev.X, q.Y));
+					}
+					if(t == n)
+						break;
+					outputdata.Add(q);
+					prev = q;
+				}
+			}
+
+			// A position past the end means the closing point, which is the first one.
+			if(index != null)
+			{
+				for(int k = 0; k < index.Length && k < inputdata.Length - 1; k++)
+				{
+					if(index[k] == outputdata.Count)
+						index[k] = (short)start;
+				}
+			}
+		}
+
+		/// <summary>
 		/// 線形補間により動きのもとからなる多角形辺を生成する。
 		/// 始点から終点まで多角形辺の生成する
 		/// </summary>
