@@ -1,0 +1,69 @@
+using System;
+using System.Drawing;
+using System.Reflection;
+using Analysis.Library;
+
+namespace Analysis.Tests
+{
+	/// <summary>
+	/// Reaches the private fields and handlers that the program's own events use.
+	/// </summary>
+	static class Reflect
+	{
+		const BindingFlags All = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
+
+		public static T Get<T>(object target, string name)
+		{
+			for (Type type = target.GetType(); type != null; type = type.BaseType)
+			{
+				FieldInfo field = type.GetField(name, All);
+				if (field != null) return (T)field.GetValue(target);
+			}
+			throw new MissingFieldException(target.GetType().Name, name);
+		}
+
+		public static object Call(object target, string name, params object[] args)
+		{
+			foreach (MethodInfo method in target.GetType().GetMethods(All))
+			{
+				if (method.Name == name && method.GetParameters().Length == args.Length)
+				{
+					try { return method.Invoke(target, args); }
+					catch (TargetInvocationException e) { throw e.InnerException; }
+				}
+			}
+			throw new MissingMethodException(target.GetType().Name, name);
+		}
+	}
+
+	/// <summary>
+	/// A small series held in memory: every voxel of slice s has the value s * 100.
+	/// </summary>
+	static class Series
+	{
+		public static BaseData Make(int slices, int matrix, CoordinateF pixelsize, double slicestep)
+		{
+			D2ImageData[] images = new D2ImageData[slices];
+			for (int s = 0; s < slices; s++)
+			{
+				short[] data = new short[matrix * matrix];
+				for (int i = 0; i < data.Length; i++) data[i] = (short)(s * 100);
+				images[s] = new D2ImageData(data, new Size(matrix, matrix));
+			}
+			DataInformation info = new DataInformation(matrix, slices, 1, (short)((slices - 1) * 100), 0, slicestep, pixelsize);
+			HeaderInformation header = new HeaderInformation(new PatientInformation(), info, new TomographyInformation());
+			return new BaseData(new D3ImageData(images, new Size(matrix, matrix)), header);
+		}
+
+		/// <summary>A mask of the series' size with a square of value 1 from (x, y), side long, on each slice.</summary>
+		public static D3MaskData Square(int slices, int matrix, int x, int y, int side)
+		{
+			D3MaskData mask = new D3MaskData(slices, new Size(matrix, matrix));
+			for (int s = 0; s < slices; s++)
+				for (int j = y; j < y + side; j++)
+					for (int i = x; i < x + side; i++)
+						mask[s][j * matrix + i] = 1;
+			return mask;
+		}
+	}
+}
