@@ -1,7 +1,10 @@
 using System;
 using System.Drawing;
 using System.Reflection;
+using System.Windows.Forms;
+using Analysis.Control;
 using Analysis.Library;
+using DataInformation = Analysis.Library.DataInformation;
 
 namespace Analysis.Tests
 {
@@ -20,6 +23,11 @@ namespace Analysis.Tests
 				if (field != null) return (T)field.GetValue(target);
 			}
 			throw new MissingFieldException(target.GetType().Name, name);
+		}
+
+		public static void Set(object target, string name, object value)
+		{
+			target.GetType().GetField(name, All).SetValue(target, value);
 		}
 
 		public static object Call(object target, string name, params object[] args)
@@ -64,6 +72,50 @@ namespace Analysis.Tests
 					for (int i = x; i < x + side; i++)
 						mask[s][j * matrix + i] = 1;
 			return mask;
+		}
+	}
+
+	/// <summary>
+	/// Drives the main panel as the user's drops do. Entering an image stops short of
+	/// entryImage's prompt for a new mask, which a test cannot answer.
+	/// </summary>
+	static class Panel
+	{
+		/// <summary>Form_Analysis as Main makes it, shown, so that its lists take selections.</summary>
+		public static AnalysisApplication.Form_Analysis Start()
+		{
+			AnalysisApplication.Form_Analysis form = new AnalysisApplication.Form_Analysis();
+			form.Show();
+			return form;
+		}
+
+		public static AnalysisControl Of(AnalysisApplication.Form_Analysis form)
+		{
+			return Reflect.Get<AnalysisControl>(form, "control");
+		}
+
+		public static Analysis.Control.Analysis Analysis(AnalysisControl control)
+		{
+			return Reflect.Get<Analysis.Control.Analysis>(control, "analysis");
+		}
+
+		/// <summary>What entryImage does before its prompt, for a series held in memory.</summary>
+		public static void Enter(AnalysisControl control, BaseData data)
+		{
+			Parameter parameter = new Parameter();
+			parameter.Header = data.Information;
+			for (int i = 0; i < data.ImageData.D2ImageNumber; i++) parameter.Add(new DataParameter("slice" + i));
+			Analysis(control).AddImage(data, parameter);
+			Reflect.Call(control, "refreshImageListInformation");
+			control.Enabled = true;
+		}
+
+		/// <summary>A row of the image or mask list dropped on picture box A or B.</summary>
+		public static void Drop(AnalysisControl control, string picturebox, DataTypes type, int row)
+		{
+			Reflect.Set(control, "dropDataType", type);
+			Reflect.Call(control, "pictureBox_DragDrop", Reflect.Get<PictureBox>(control, picturebox),
+				new DragEventArgs(new DataObject(row.ToString()), 0, 0, 0, DragDropEffects.Copy, DragDropEffects.Copy));
 		}
 	}
 }
