@@ -118,4 +118,43 @@ namespace Analysis.Tests
 				new DragEventArgs(new DataObject(row.ToString()), 0, 0, 0, DragDropEffects.Copy, DragDropEffects.Copy));
 		}
 	}
+
+	/// <summary>
+	/// Form_Analysis with a series of the given size entered and shown on display A.
+	/// </summary>
+	public abstract class PanelTest : IDisposable
+	{
+		protected readonly AnalysisApplication.Form_Analysis form = Panel.Start();
+		protected readonly AnalysisControl control;
+		protected readonly Analysis.Control.Analysis analysis;
+
+		protected PanelTest(int slices, int matrix)
+		{
+			control = Panel.Of(form);
+			analysis = Panel.Analysis(control);
+			Panel.Enter(control, Series.Make(slices, matrix, new CoordinateF(1, 1, 1), 1));
+			Panel.Drop(control, "pictureBox_A", DataTypes.ImageData, 0);
+		}
+
+		public void Dispose()
+		{
+			form.Dispose();
+		}
+
+		/// <summary>マスクデータ新規作成... with the image row selected.</summary>
+		protected D3MaskData newMask()
+		{
+			Reflect.Get<ListView>(control, "listView_Image").Items[0].Selected = true;
+			Reflect.Call(control, "button_NewMask_Click", control, EventArgs.Empty);
+			return ((MaskDataPack)analysis.MaskData[analysis.MaskData.Count - 1].Data).Mask;
+		}
+
+		/// <summary>The working mask picked on tab 画面Ａ, by its row among the linked masks.</summary>
+		protected void pick(int row)
+		{
+			DisplayControl display = Reflect.Get<DisplayControl>(control, "displayControl_A");
+			Reflect.Get<ComboBox>(display, "comboBox_WorkingMask").SelectedIndex = row;
+			Reflect.Call(display, "comboBox_WorkingMask_SelectionChangeCommitted", display, EventArgs.Empty);
+		}
+	}
 }
