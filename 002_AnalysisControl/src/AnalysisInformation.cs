@@ -410,7 +410,11 @@ namespace Analysis.Control
             directoryname = System.IO.Path.GetDirectoryName(maskfilename);
             this.loadMaskData(directoryname, ref maskdata, masksize, maskvalue);//マスク情報にマスクデータを格納する。
 
-            this.AddMask(maskdata);
+            // A mask whose slices could not be read has no Data and is not added.
+            if (maskdata.Data != null)
+            {
+                this.AddMask(maskdata);
+            }
         }
 
         /// <summary>
@@ -486,8 +490,8 @@ namespace Analysis.Control
                 if (!read)
                 {
                     MessageBox.Show("指定したマスクは読み込むことができません。", "マスクデータファイル読込みエラー", MessageBoxButtons.OK, MessageBoxIcon.Error);
-                    // When a slice fails to read, the method returns without setting Data, yet
-                    // LoadMask still adds the DataInformation.
+                    // When a slice fails to read, the method returns without setting Data, and
+                    // LoadMask then adds nothing.
                     return;
                 }
 
@@ -552,7 +556,7 @@ namespace Analysis.Control
                 for (int i = 0; i < directory.Length; i++)
                 {
                     string d = directory[i];
-                    if (d.Equals(path))
+                    if (d.Equals(System.IO.Path.GetFullPath(path)))
                     {
                         System.Windows.Forms.MessageBox.Show("既存のディレクトリに同じ名前のディレクトリ名があり、\n保存できません。", "既存のディレクトリ名と一致", MessageBoxButtons.OK, MessageBoxIcon.Information);
                         return;
