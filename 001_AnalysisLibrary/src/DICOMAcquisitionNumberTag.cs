@@ -11,7 +11,7 @@ namespace Analysis.Library
         public DICOMAcquisitionNumberTag()
             : base(
                 "収集番号",
-                new byte[] { 0x00, 0x20, 0x00, 0x12 }, Endian.LittleEndian, 1, new DICOMISRepresentation())
+                new byte[] { 0x00, 0x20, 0x00, 0x12 }, Endian.BigEndian, 1, new DICOMISRepresentation())
         {
         }
     }

@@ -11,7 +11,7 @@ namespace Analysis.Library
         public DICOMBitsAllocatedTag()
             : base(
                 "割り当てビット",
-                new byte[] { 0x00, 0x28, 0x01, 0x00 }, Endian.LittleEndian, 1, new DICOMUSRepresentation())
+                new byte[] { 0x00, 0x28, 0x01, 0x00 }, Endian.BigEndian, 1, new DICOMUSRepresentation())
         {
         }
     }

@@ -11,7 +11,7 @@ namespace Analysis.Library
         public DICOMBitsStoredTag()
             : base(
                 "格納ビット",
-                new byte[] { 0x00, 0x28, 0x01, 0x01 }, Endian.LittleEndian, 1, new DICOMUSRepresentation())
+                new byte[] { 0x00, 0x28, 0x01, 0x01 }, Endian.BigEndian, 1, new DICOMUSRepresentation())
         {
         }
     }

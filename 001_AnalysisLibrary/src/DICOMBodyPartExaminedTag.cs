@@ -11,7 +11,7 @@ namespace Analysis.Library
         public DICOMBodyPartExaminedTag()
             : base(
                 "検査部位",
-                new byte[] { 0x00, 0x18, 0x00, 0x15 }, Endian.LittleEndian, 1, new DICOMCSRepresentation())
+                new byte[] { 0x00, 0x18, 0x00, 0x15 }, Endian.BigEndian, 1, new DICOMCSRepresentation())
         {
         }
     }

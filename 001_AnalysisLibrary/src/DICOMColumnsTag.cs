@@ -11,7 +11,7 @@ namespace Analysis.Library
         public DICOMColumnsTag()
             : base(
                 "縦列",
-                new byte[] { 0x00, 0x28, 0x00, 0x11 }, Endian.LittleEndian, 1, new DICOMUSRepresentation())
+                new byte[] { 0x00, 0x28, 0x00, 0x11 }, Endian.BigEndian, 1, new DICOMUSRepresentation())
         {
         }
     }

@@ -11,7 +11,7 @@ namespace Analysis.Library
         public DICOMContentTimeTag()
             : base(
                 "内容時刻",
-                new byte[] { 0x00, 0x08, 0x00, 0x33 }, Endian.LittleEndian, 1, new DICOMTMRepresentation())
+                new byte[] { 0x00, 0x08, 0x00, 0x33 }, Endian.BigEndian, 1, new DICOMTMRepresentation())
         {
         }
     }

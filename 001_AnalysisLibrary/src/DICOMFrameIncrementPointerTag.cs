@@ -11,7 +11,7 @@ namespace Analysis.Library
         public DICOMFrameIncrementPointerTag()
             : base(
                 "フレーム増分ポインタ",
-                new byte[] { 0x00, 0x28, 0x00, 0x09 }, Endian.LittleEndian, -1, new DICOMATRepresentation())
+                new byte[] { 0x00, 0x28, 0x00, 0x09 }, Endian.BigEndian, -1, new DICOMATRepresentation())
         {
         }
     }

@@ -11,7 +11,7 @@ namespace Analysis.Library
         public DICOMGreenPaletteColorLookupTableDataTag()
             : base(
                 "緑パレットカラーＬＵＴデータ",
-                new byte[] { 0x00, 0x28, 0x12, 0x02 }, Endian.LittleEndian, 1, new DICOMOWRepresentation())
+                new byte[] { 0x00, 0x28, 0x12, 0x02 }, Endian.BigEndian, 1, new DICOMOWRepresentation())
         {
         }
     }

@@ -11,7 +11,7 @@ namespace Analysis.Library
         public DICOMGreenPaletteColorLookupTableDescriptorTag()
             : base(
                 "緑パレットカラーＬＵＴ記述子",
-                new byte[] { 0x00, 0x28, 0x11, 0x02 }, Endian.LittleEndian, 3, new DICOMUSRepresentation())
+                new byte[] { 0x00, 0x28, 0x11, 0x02 }, Endian.BigEndian, 3, new DICOMUSRepresentation())
         {
         }
     }

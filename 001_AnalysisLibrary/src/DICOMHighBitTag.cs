@@ -11,7 +11,7 @@ namespace Analysis.Library
         public DICOMHighBitTag()
             : base(
                 "高位ビット",
-                new byte[] { 0x00, 0x28, 0x01, 0x02 }, Endian.LittleEndian, 1, new DICOMUSRepresentation())
+                new byte[] { 0x00, 0x28, 0x01, 0x02 }, Endian.BigEndian, 1, new DICOMUSRepresentation())
         {
         }
     }

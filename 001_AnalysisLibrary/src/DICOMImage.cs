@@ -323,7 +323,7 @@ namespace Analysis.Library
 			base(
 			"グループ長",
 			new byte[]{0x00, 0x02, 0x00, 0x00}, 
-			Endian.LittleEndian, 
+			Endian.BigEndian, 
 			1, 
 			new DICOMULRepresentation())
 		{
@@ -337,7 +337,7 @@ namespace Analysis.Library
 			base(
 			"グループ長",
 			new byte[]{0x00, 0x08, 0x00, 0x00}, 
-			Endian.LittleEndian, 
+			Endian.BigEndian, 
 			1, 
 			new DICOMULRepresentation())
 		{
@@ -351,7 +351,7 @@ namespace Analysis.Library
 			base(
 			"グループ長",
 			new byte[]{0x00, 0x09, 0x00, 0x00}, 
-			Endian.LittleEndian, 
+			Endian.BigEndian, 
 			1, 
 			new DICOMULRepresentation())
 		{
@@ -365,7 +365,7 @@ namespace Analysis.Library
 			base(
 			"グループ長",
 			new byte[]{0x00, 0x10, 0x00, 0x00}, 
-			Endian.LittleEndian, 
+			Endian.BigEndian, 
 			1, 
 			new DICOMULRepresentation())
 		{
@@ -379,7 +379,7 @@ namespace Analysis.Library
 			base(
 			"グループ長",
 			new byte[]{0x00, 0x18, 0x00, 0x00}, 
-			Endian.LittleEndian, 
+			Endian.BigEndian, 
 			1, 
 			new DICOMULRepresentation())
 		{
@@ -393,7 +393,7 @@ namespace Analysis.Library
 			base(
 			"グループ長",
 			new byte[]{0x00, 0x20, 0x00, 0x00}, 
-			Endian.LittleEndian, 
+			Endian.BigEndian, 
 			1, 
 			new DICOMULRepresentation())
 		{
@@ -407,7 +407,7 @@ namespace Analysis.Library
 			base(
 			"グループ長",
 			new byte[]{0x00, 0x28, 0x00, 0x00}, 
-			Endian.LittleEndian, 
+			Endian.BigEndian, 
 			1, 
 			new DICOMULRepresentation())
 		{
@@ -421,7 +421,7 @@ namespace Analysis.Library
 			base(
 			"グループ長",
 			new byte[]{0x7F, 0xE0, 0x00, 0x00}, 
-			Endian.LittleEndian, 
+			Endian.BigEndian, 
 			1, 
 			new DICOMULRepresentation())
 		{
@@ -435,7 +435,7 @@ namespace Analysis.Library
 			base(
 			"転送構文UID",
 			new byte[]{0x00, 0x02, 0x00, 0x10}, 
-			Endian.LittleEndian, 
+			Endian.BigEndian, 
 			1, 
 			new DICOMUIRepresentation())
 		{
@@ -452,7 +452,7 @@ namespace Analysis.Library
 			base(
 			"画像タイプ",
 			new byte[]{0x00, 0x08, 0x00, 0x08}, 
-			Endian.LittleEndian, 
+			Endian.BigEndian, 
 			-1, 
 			new DICOMCSRepresentation())
 		{
@@ -466,7 +466,7 @@ namespace Analysis.Library
 			base(
 			"ＳＯＰインスタンスＵＩＤ",
 			new byte[]{0x00, 0x08, 0x00, 0x18}, 
-			Endian.LittleEndian, 
+			Endian.BigEndian, 
 			1,
 			new DICOMUIRepresentation())
 		{
@@ -480,7 +480,7 @@ namespace Analysis.Library
 			base(
 			"検査日付",
 			new byte[]{0x00, 0x08, 0x00, 0x20}, 
-			Endian.LittleEndian, 
+			Endian.BigEndian, 
 			1, 
 			new DICOMDARepresentation())
 		{
@@ -494,7 +494,7 @@ namespace Analysis.Library
 			base(
 			"内容日付",
 			new byte[]{0x00, 0x08, 0x00, 0x23}, 
-			Endian.LittleEndian, 
+			Endian.BigEndian, 
 			1, 
 			new DICOMDARepresentation())
 		{

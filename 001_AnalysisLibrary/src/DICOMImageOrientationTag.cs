@@ -11,7 +11,7 @@ namespace Analysis.Library
         public DICOMImageOrientationTag()
             : base(
                 "画像方向",
-                new byte[] { 0x00, 0x20, 0x00, 0x37 }, Endian.LittleEndian, 6, new DICOMDSRepresentation())
+                new byte[] { 0x00, 0x20, 0x00, 0x37 }, Endian.BigEndian, 6, new DICOMDSRepresentation())
         {
         }
     }

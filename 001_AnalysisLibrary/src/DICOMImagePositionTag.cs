@@ -11,7 +11,7 @@ namespace Analysis.Library
         public DICOMImagePositionTag()
             : base(
                 "画像位置",
-                new byte[] { 0x00, 0x20, 0x00, 0x32 }, Endian.LittleEndian, 3, new DICOMDSRepresentation())
+                new byte[] { 0x00, 0x20, 0x00, 0x32 }, Endian.BigEndian, 3, new DICOMDSRepresentation())
         {
         }
     }

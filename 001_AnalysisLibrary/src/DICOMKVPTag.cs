@@ -11,7 +11,7 @@ namespace Analysis.Library
         public DICOMKVPTag()
             : base(
                 "ＫＶＰ",
-                new byte[] { 0x00, 0x18, 0x00, 0x60 }, Endian.LittleEndian, 1, new DICOMDSRepresentation())
+                new byte[] { 0x00, 0x18, 0x00, 0x60 }, Endian.BigEndian, 1, new DICOMDSRepresentation())
         {
         }
     }

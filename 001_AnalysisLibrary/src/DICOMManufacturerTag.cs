@@ -11,7 +11,7 @@ namespace Analysis.Library
         public DICOMManufacturerTag()
             : base(
                 "製造者",
-                new byte[] { 0x00, 0x08, 0x00, 0x70 }, Endian.LittleEndian, 1, new DICOMLORepresentation())
+                new byte[] { 0x00, 0x08, 0x00, 0x70 }, Endian.BigEndian, 1, new DICOMLORepresentation())
         {
         }
     }

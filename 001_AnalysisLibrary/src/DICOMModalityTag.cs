@@ -11,7 +11,7 @@ namespace Analysis.Library
         public DICOMModalityTag()
             : base(
                 "モダリティ",
-                new byte[] { 0x00, 0x08, 0x00, 0x60 }, Endian.LittleEndian, 1, new DICOMCSRepresentation())
+                new byte[] { 0x00, 0x08, 0x00, 0x60 }, Endian.BigEndian, 1, new DICOMCSRepresentation())
         {
         }
     }

@@ -11,7 +11,7 @@ namespace Analysis.Library
         public DICOMNumberOfFramesTag()
             : base(
                 "フレームの数",
-                new byte[] { 0x00, 0x28, 0x00, 0x08 }, Endian.LittleEndian, 1, new DICOMISRepresentation())
+                new byte[] { 0x00, 0x28, 0x00, 0x08 }, Endian.BigEndian, 1, new DICOMISRepresentation())
         {
         }
     }

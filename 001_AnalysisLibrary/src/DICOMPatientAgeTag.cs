@@ -11,7 +11,7 @@ namespace Analysis.Library
         public DICOMPatientAgeTag()
             : base(
                 "患者の年齢",
-                new byte[] { 0x00, 0x10, 0x10, 0x10 }, Endian.LittleEndian, 1, new DICOMASRepresentation())
+                new byte[] { 0x00, 0x10, 0x10, 0x10 }, Endian.BigEndian, 1, new DICOMASRepresentation())
         {
         }
     }

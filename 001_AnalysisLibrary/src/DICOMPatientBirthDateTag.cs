@@ -11,7 +11,7 @@ namespace Analysis.Library
         public DICOMPatientBirthDateTag()
             : base(
                 "患者の誕生日",
-                new byte[] { 0x00, 0x10, 0x00, 0x30 }, Endian.LittleEndian, 1, new DICOMDARepresentation())
+                new byte[] { 0x00, 0x10, 0x00, 0x30 }, Endian.BigEndian, 1, new DICOMDARepresentation())
         {
         }
     }

@@ -11,7 +11,7 @@ namespace Analysis.Library
         public DICOMPatientIDTag()
             : base(
                 "患者ＩＤ",
-                new byte[] { 0x00, 0x10, 0x00, 0x20 }, Endian.LittleEndian, 1, new DICOMLORepresentation())
+                new byte[] { 0x00, 0x10, 0x00, 0x20 }, Endian.BigEndian, 1, new DICOMLORepresentation())
         {
         }
     }

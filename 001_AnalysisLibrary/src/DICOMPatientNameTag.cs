@@ -11,7 +11,7 @@ namespace Analysis.Library
         public DICOMPatientNameTag()
             : base(
                 "患者の名前",
-                new byte[] { 0x00, 0x10, 0x00, 0x10 }, Endian.LittleEndian, 1, new DICOMPNRepresentation())
+                new byte[] { 0x00, 0x10, 0x00, 0x10 }, Endian.BigEndian, 1, new DICOMPNRepresentation())
         {
         }
     }

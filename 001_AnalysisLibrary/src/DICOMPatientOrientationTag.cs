@@ -11,7 +11,7 @@ namespace Analysis.Library
         public DICOMPatientOrientationTag()
             : base(
                 "患者方向",
-                new byte[] { 0x00, 0x20, 0x00, 0x20 }, Endian.LittleEndian, 1, new DICOMCSRepresentation())
+                new byte[] { 0x00, 0x20, 0x00, 0x20 }, Endian.BigEndian, 1, new DICOMCSRepresentation())
         {
         }
     }

@@ -11,7 +11,7 @@ namespace Analysis.Library
         public DICOMPatientPositionTag()
             : base(
                 "患者位置",
-                new byte[] { 0x00, 0x18, 0x51, 0x00 }, Endian.LittleEndian, 1, new DICOMCSRepresentation())
+                new byte[] { 0x00, 0x18, 0x51, 0x00 }, Endian.BigEndian, 1, new DICOMCSRepresentation())
         {
         }
     }

@@ -11,7 +11,7 @@ namespace Analysis.Library
         public DICOMPatientSexTag()
             : base(
                 "患者の性別",
-                new byte[] { 0x00, 0x10, 0x00, 0x40 }, Endian.LittleEndian, 1, new DICOMCSRepresentation())
+                new byte[] { 0x00, 0x10, 0x00, 0x40 }, Endian.BigEndian, 1, new DICOMCSRepresentation())
         {
         }
     }

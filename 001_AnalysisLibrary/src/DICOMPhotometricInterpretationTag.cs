@@ -11,7 +11,7 @@ namespace Analysis.Library
         public DICOMPhotometricInterpretationTag()
             : base(
                 "光度測定解釈",
-                new byte[] { 0x00, 0x28, 0x00, 0x04 }, Endian.LittleEndian, 1, new DICOMCSRepresentation())
+                new byte[] { 0x00, 0x28, 0x00, 0x04 }, Endian.BigEndian, 1, new DICOMCSRepresentation())
         {
         }
     }

@@ -11,7 +11,7 @@ namespace Analysis.Library
         public DICOMPixelDataTag()
             : base(
                 "画像データ",
-                new byte[] { 0x7F, 0xE0, 0x00, 0x10 }, Endian.LittleEndian, 1, new DICOMOWRepresentation())
+                new byte[] { 0x7F, 0xE0, 0x00, 0x10 }, Endian.BigEndian, 1, new DICOMOWRepresentation())
         {
         }
     }

@@ -11,7 +11,7 @@ namespace Analysis.Library
         public DICOMPixelRepresentationTag()
             : base(
                 "画素表現",
-                new byte[] { 0x00, 0x28, 0x01, 0x03 }, Endian.LittleEndian, 1, new DICOMUSRepresentation())
+                new byte[] { 0x00, 0x28, 0x01, 0x03 }, Endian.BigEndian, 1, new DICOMUSRepresentation())
         {
         }
     }

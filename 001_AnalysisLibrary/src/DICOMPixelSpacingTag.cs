@@ -11,7 +11,7 @@ namespace Analysis.Library
         public DICOMPixelSpacingTag()
             : base(
                 "画素間隔",
-                new byte[] { 0x00, 0x28, 0x00, 0x30 }, Endian.LittleEndian, 2, new DICOMDSRepresentation())
+                new byte[] { 0x00, 0x28, 0x00, 0x30 }, Endian.BigEndian, 2, new DICOMDSRepresentation())
         {
         }
     }

@@ -11,7 +11,7 @@ namespace Analysis.Library
         public DICOMPlanarConfigurationTag()
             : base(
                 "面構成",
-                new byte[] { 0x00, 0x28, 0x00, 0x06 }, Endian.LittleEndian, 1, new DICOMUSRepresentation())
+                new byte[] { 0x00, 0x28, 0x00, 0x06 }, Endian.BigEndian, 1, new DICOMUSRepresentation())
         {
         }
     }

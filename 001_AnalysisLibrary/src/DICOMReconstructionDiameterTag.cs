@@ -11,7 +11,7 @@ namespace Analysis.Library
         public DICOMReconstructionDiameterTag()
             : base(
                 "再構成直径",
-                new byte[] { 0x00, 0x18, 0x11, 0x00 }, Endian.LittleEndian, 1, new DICOMDSRepresentation())
+                new byte[] { 0x00, 0x18, 0x11, 0x00 }, Endian.BigEndian, 1, new DICOMDSRepresentation())
         {
         }
     }

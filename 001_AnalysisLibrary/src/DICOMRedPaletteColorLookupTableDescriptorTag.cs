@@ -11,7 +11,7 @@ namespace Analysis.Library
         public DICOMRedPaletteColorLookupTableDescriptorTag()
             : base(
                 "赤パレットカラーＬＵＴ記述子",
-                new byte[] { 0x00, 0x28, 0x11, 0x01 }, Endian.LittleEndian, 3, new DICOMUSRepresentation())
+                new byte[] { 0x00, 0x28, 0x11, 0x01 }, Endian.BigEndian, 3, new DICOMUSRepresentation())
         {
         }
     }

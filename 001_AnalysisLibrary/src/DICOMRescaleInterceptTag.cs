@@ -11,7 +11,7 @@ namespace Analysis.Library
         public DICOMRescaleInterceptTag()
             : base(
                 "リスケール切片",
-                new byte[] { 0x00, 0x28, 0x10, 0x52 }, Endian.LittleEndian, 1, new DICOMDSRepresentation())
+                new byte[] { 0x00, 0x28, 0x10, 0x52 }, Endian.BigEndian, 1, new DICOMDSRepresentation())
         {
         }
     }

@@ -11,7 +11,7 @@ namespace Analysis.Library
         public DICOMRescaleSlopeTag()
             : base(
                 "リスケール傾斜",
-                new byte[] { 0x00, 0x28, 0x10, 0x53 }, Endian.LittleEndian, 1, new DICOMDSRepresentation())
+                new byte[] { 0x00, 0x28, 0x10, 0x53 }, Endian.BigEndian, 1, new DICOMDSRepresentation())
         {
         }
     }

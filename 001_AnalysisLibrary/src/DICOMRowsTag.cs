@@ -11,7 +11,7 @@ namespace Analysis.Library
         public DICOMRowsTag()
             : base(
                 "横行",
-                new byte[] { 0x00, 0x28, 0x00, 0x10 }, Endian.LittleEndian, 1, new DICOMUSRepresentation())
+                new byte[] { 0x00, 0x28, 0x00, 0x10 }, Endian.BigEndian, 1, new DICOMUSRepresentation())
         {
         }
     }

@@ -11,7 +11,7 @@ namespace Analysis.Library
         public DICOMSamplesPerPixelTag()
             : base(
                 "画素あたりサンプル",
-                new byte[] { 0x00, 0x28, 0x00, 0x02 }, Endian.LittleEndian, 1, new DICOMUSRepresentation())
+                new byte[] { 0x00, 0x28, 0x00, 0x02 }, Endian.BigEndian, 1, new DICOMUSRepresentation())
         {
         }
     }

@@ -11,7 +11,7 @@ namespace Analysis.Library
         public DICOMSeriesInstanceUIDTag()
             : base(
                 "シリーズインスタンスUID",
-                new byte[] { 0x00, 0x20, 0x00, 0x0E }, Endian.LittleEndian, 1, new DICOMUIRepresentation())
+                new byte[] { 0x00, 0x20, 0x00, 0x0E }, Endian.BigEndian, 1, new DICOMUIRepresentation())
         {
         }
     }

@@ -11,7 +11,7 @@ namespace Analysis.Library
         public DICOMSeriesNumberTag()
             : base(
                 "シリーズ番号",
-                new byte[] { 0x00, 0x20, 0x00, 0x11 }, Endian.LittleEndian, 1, new DICOMISRepresentation())
+                new byte[] { 0x00, 0x20, 0x00, 0x11 }, Endian.BigEndian, 1, new DICOMISRepresentation())
         {
         }
     }

@@ -11,7 +11,7 @@ namespace Analysis.Library
         public DICOMSliceThicknessTag()
             : base(
                 "スライス厚さ",
-                new byte[] { 0x00, 0x18, 0x00, 0x50 }, Endian.LittleEndian, 1, new DICOMDSRepresentation())
+                new byte[] { 0x00, 0x18, 0x00, 0x50 }, Endian.BigEndian, 1, new DICOMDSRepresentation())
         {
         }
     }

@@ -11,7 +11,7 @@ namespace Analysis.Library
         public DICOMSpacingBetweenSlicesTag()
             : base(
                 "スライス間間隔",
-                new byte[] { 0x00, 0x18, 0x00, 0x88 }, Endian.LittleEndian, 1, new DICOMDSRepresentation())
+                new byte[] { 0x00, 0x18, 0x00, 0x88 }, Endian.BigEndian, 1, new DICOMDSRepresentation())
         {
         }
     }

@@ -11,7 +11,7 @@ namespace Analysis.Library
         public DICOMStudyTimeTag()
             : base(
                 "検査時刻",
-                new byte[] { 0x00, 0x08, 0x00, 0x30 }, Endian.LittleEndian, 1, new DICOMTMRepresentation())
+                new byte[] { 0x00, 0x08, 0x00, 0x30 }, Endian.BigEndian, 1, new DICOMTMRepresentation())
         {
         }
     }

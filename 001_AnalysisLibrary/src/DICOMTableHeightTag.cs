@@ -11,7 +11,7 @@ namespace Analysis.Library
         public DICOMTableHeightTag()
             : base(
                 "テーブル高さ",
-                new byte[] { 0x00, 0x18, 0x11, 0x30 }, Endian.LittleEndian, 1, new DICOMDSRepresentation())
+                new byte[] { 0x00, 0x18, 0x11, 0x30 }, Endian.BigEndian, 1, new DICOMDSRepresentation())
         {
         }
     }

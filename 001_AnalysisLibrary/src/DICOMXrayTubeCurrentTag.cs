@@ -11,7 +11,7 @@ namespace Analysis.Library
         public DICOMXrayTubeCurrentTag()
             : base(
                 "Ｘ線管電流",
-                new byte[] { 0x00, 0x18, 0x11, 0x51 }, Endian.LittleEndian, 1, new DICOMISRepresentation())
+                new byte[] { 0x00, 0x18, 0x11, 0x51 }, Endian.BigEndian, 1, new DICOMISRepresentation())
         {
         }
     }

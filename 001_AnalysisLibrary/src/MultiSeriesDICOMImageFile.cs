@@ -19,6 +19,7 @@ namespace Analysis.Library
         private DelegateTimerEventThread thread;
         private int progressValue;
         private bool readFlag;
+        private volatile bool closing;
 
         private int totalProgressCount;
         private int processCount;
@@ -66,10 +67,16 @@ namespace Analysis.Library
             thread.TimerEvent = new MethodInvoker(this.timer);
 
             readFlag = false;
+            closing = false;
+
+            // The dialog's window is made here, on this thread, so that the ticks, which come on
+            // pool threads, always reach it through Invoke and never touch it while ShowDialog
+            // makes it.
+            IntPtr handle = progressForm.Handle;
 
             thread.Run();
 
-            // The dialog is hidden by finalizeProcess when the thread ends. A Cancel result aborts
+            // The dialog is closed by finalizeProcess when the thread ends. A Cancel result aborts
             // the thread, and readFlag then keeps whatever value the thread had reached.
             DialogResult dr = progressForm.ShowDialog();
 
@@ -324,6 +331,13 @@ namespace Analysis.Library
 
         private void timer()
         {
+            // Mono's ShowDialog destroys the window when it returns, so a tick that comes after
+            // finalize has closed the dialog has nothing to show.
+            if (closing)
+            {
+                return;
+            }
+
             if (processFlag)
             {
                 // This is files already finished plus progress inside the current file. For
@@ -346,6 +360,8 @@ namespace Analysis.Library
 
         private void finalize()
         {
+            closing = true;
+
             if (progressForm.InvokeRequired == true)
             {
                 progressForm.Invoke(new MethodInvoker(this.finalizeProcess));
@@ -364,7 +380,9 @@ namespace Analysis.Library
 
         private void finalizeProcess()
         {
-            progressForm.Hide();
+            // A result closes the modal dialog and gives back the windows it disabled; Mono's
+            // ShowDialog, ended by Hide alone, leaves the main window disabled.
+            progressForm.DialogResult = DialogResult.OK;
         }
     }
 }

@@ -1107,7 +1107,7 @@ namespace  Analysis.Control
 			}
 			if(!imagefile.Read())
 			{
-				MessageBox.Show("読込みエラー", "この画像データファイルを読み込むことはできません。", MessageBoxButtons.OK, MessageBoxIcon.Error);
+				MessageBox.Show("この画像データファイルを読み込むことはできません。", "読込みエラー", MessageBoxButtons.OK, MessageBoxIcon.Error);
 				return;
 			}
 			// メモリの開放をする
@@ -2667,19 +2667,26 @@ namespace  Analysis.Control
 			{
 				return;
 			}
-			AnalysisData data;
+			DisplayTypes target;
 			if(this.pictureBox_A == sender)
 			{
-				data = this.analysis[(int)DisplayTypes.A];
+				target = DisplayTypes.A;
 			}
 			else if(this.pictureBox_B == sender)
 			{
-				data = this.analysis[(int)DisplayTypes.B];
+				target = DisplayTypes.B;
 			}
 			else
 			{
 				return;
 			}
+			// 選択された面ではなかったら処理を終了: the press on another display is its click to
+			// select it, which pictureBox_Click skips while mouseDownFlag is set.
+			if(this.selectDisplay != target)
+			{
+				return;
+			}
+			AnalysisData data = this.analysis[(int)target];
 			if(data.Image == null)
 			{
 				return;
