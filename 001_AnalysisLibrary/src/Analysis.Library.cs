@@ -679,7 +679,7 @@ namespace Analysis.Library
 			}
 
 			//平均値
-			average=(float)(sum/count);
+			average=(float)((double)sum/count);
 
 			//分散
 			for(int i=0;i<histogram.Length;i++)
@@ -1133,24 +1133,30 @@ namespace Analysis.Library
 
 			float[] avearrey1=new float[width*hight];
 			float[] avearrey2=new float[width*hight];
-			// Local means exist only for pixels at least N from every border. Other entries stay
-			// 0, as do the correlations there.
-			for(i=N;i<width-N;i++)
+			// Local means are taken over the part of each window inside the image. Correlations
+			// stay 0 for pixels within N of a border.
+			for(i=0;i<width;i++)
 			{
-				for(j=N;j<hight-N;j++)
+				for(j=0;j<hight;j++)
 				{
 					temp1=0;
 					temp2=0;
+					int cnt=0;
 					for(k=-N;k<=N;k++)
 					{
 						for(l=-N;l<=N;l++)
 						{
+							if(i+k<0||i+k>=width||j+l<0||j+l>=hight)
+							{
+								continue;
+							}
 							temp1+=data1_in[(i+k)+(j+l)*width];
 							temp2+=data2_in[(i+k)+(j+l)*width];
+							cnt++;
 						}
 					}
-					avearrey1[i+j*width]=temp1/(size*size);
-					avearrey2[i+j*width]=temp2/(size*size);
+					avearrey1[i+j*width]=temp1/cnt;
+					avearrey2[i+j*width]=temp2/cnt;
 				}
 			}
 			
