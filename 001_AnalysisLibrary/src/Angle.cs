@@ -235,11 +235,12 @@ namespace Analysis.Library
 		public void ReadXML(XmlTextReader reader)
 		{
 			// This skips forward to the first node named Angle, so the reader may start anywhere
-			// before it. If no such node exists, the loop never ends at end of input, because Read
-			// keeps returning false.
+			// before it. If no such node exists, the method returns at end of input without
+			// changing any field.
 			while(reader.Name != XMLElement_Angle)
 			{
-				reader.Read();
+				if(!reader.Read())
+					return;
 			}
 
 			// Child elements may appear in any order, and unknown elements are skipped. An element
