@@ -158,7 +158,7 @@ namespace Analysis.Library
             // Skips forward to the Angle element; the reader is left positioned just after it.
             while (reader.Name != XMLElement_Angle)
             {
-                reader.Read();
+                if (!reader.Read()) return;
             }
             // Unknown child elements are ignored and missing ones keep their current values, so
             // call Initialize first for a clean read.
