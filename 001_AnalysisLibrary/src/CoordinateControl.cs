@@ -467,6 +467,9 @@ namespace Analysis.Library
       hScrollBar_Y.Value = coordinate.Y;
       hScrollBar_Z.Value = coordinate.Z;
 
+      int x = coordinate.X;
+      int y = coordinate.Y;
+      int z = coordinate.Z;
       numericUpDown_X.Minimum = minCoodinate.X;
       numericUpDown_Y.Minimum = minCoodinate.Y;
       numericUpDown_Z.Minimum = minCoodinate.Z;
@@ -476,9 +479,9 @@ namespace Analysis.Library
 
       // Setting Value here raises ValueChanged, which writes back to coordinate and calls the
       // update callback once per changed axis.
-      numericUpDown_X.Value = coordinate.X;
-      numericUpDown_Y.Value = coordinate.Y;
-      numericUpDown_Z.Value = coordinate.Z;
+      numericUpDown_X.Value = x;
+      numericUpDown_Y.Value = y;
+      numericUpDown_Z.Value = z;
 
       numericUpDown_X.Increment = 1;
       numericUpDown_Y.Increment = 1;
