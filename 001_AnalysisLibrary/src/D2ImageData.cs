@@ -317,7 +317,7 @@ namespace Analysis.Library
 			resizedata = new short[width * height];
 
 			// ImageData = y * Width + x.
-			for (int ii = 0; ii < height - 1; ii++)
+			for (int ii = 0; ii < height; ii++)
 			{
 				float orgy		= ii * zoomyratio;
 				int   y			= (int)orgy;
@@ -325,7 +325,7 @@ namespace Analysis.Library
 				// takes 75% of row 3 and 25% of row 4.
 				float weightuvy = orgy - y;
 				float weightdvy = 1.0f - weightuvy;
-				for (int jj = 0; jj < width - 1; jj++)
+				for (int jj = 0; jj < width; jj++)
 				{
 					float		orgx   = jj * zoomxratio;
 					int			x      = (int)orgx;
@@ -333,9 +333,9 @@ namespace Analysis.Library
 					float		weightrux = 1.0f - weightlux;
 					// Current (x,y) address.
 					int offset1 = y * orgdatawidth + x;
-					int offset2 = y * orgdatawidth + (x + 1);
-					int offset3 = (y + 1) * orgdatawidth + x;
-					int offset4 = (y + 1) * orgdatawidth + (x + 1);
+					int offset2 = y * orgdatawidth + Math.Min(x + 1, orgdatawidth - 1);
+					int offset3 = Math.Min(y + 1, orgdataheight - 1) * orgdatawidth + x;
+					int offset4 = Math.Min(y + 1, orgdataheight - 1) * orgdatawidth + Math.Min(x + 1, orgdatawidth - 1);
 					// Current (x,y) weights.
 					float dwweight = weightdvy * weightrux;
 					float dueweight = weightdvy * weightlux;
