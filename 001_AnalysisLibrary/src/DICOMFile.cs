@@ -143,7 +143,7 @@ namespace Analysis.Library
                 //-------------------------------
                 // ファイルを開く
                 //-------------------------------
-                overallFS = new FileStream(name, FileMode.Open);
+                overallFS = new FileStream(name, FileMode.Open, FileAccess.Read);
                 // byteを初期化
                 overallbyte = new byte[overallFS.Length];
                 // ストリームの先頭位置を指定
