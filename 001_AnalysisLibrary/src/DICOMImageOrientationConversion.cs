@@ -18,7 +18,7 @@ namespace Analysis.Library
             string[] values = imageorientation.Split(new char[] { '\\' });
             double[] oris = new double[values.Length];
             for (int i = 0; i < oris.Length; ++i)
-                oris[i] = System.Convert.ToDouble(values[i]);
+                oris[i] = System.Convert.ToDouble(values[i], System.Globalization.CultureInfo.InvariantCulture);
 
             return oris;
 		}
