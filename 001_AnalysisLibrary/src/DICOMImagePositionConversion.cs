@@ -18,7 +18,7 @@ namespace Analysis.Library
             string[] values = imageposition.Split(new char[] { '\\' });
             double[] poss = new double[values.Length];
             for (int i = 0; i < poss.Length; ++i)
-                poss[i] = System.Convert.ToDouble(values[i]);
+                poss[i] = System.Convert.ToDouble(values[i], System.Globalization.CultureInfo.InvariantCulture);
 
             return poss;
 		}
