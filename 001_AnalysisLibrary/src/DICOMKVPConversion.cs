@@ -16,8 +16,8 @@ namespace Analysis.Library
 		{
 			string kvp = ToString(field);
 
-			// Parsed as a double with the current culture's number format.
-			return System.Convert.ToDouble(kvp);
+			// Parsed as a double with the invariant culture's number format.
+			return System.Convert.ToDouble(kvp, System.Globalization.CultureInfo.InvariantCulture);
 		}
 	}
 }
