@@ -402,9 +402,9 @@ namespace Analysis.Library {
 		// エンディアン処理変更のためのメソッド分割
 		private short getImageValue(short pixelvalue,short pixelrepresentation,short bitsallocated,short bitsstored,short highbit){
 			if(pixelrepresentation==1){
-				this.getSignedImageValue(pixelvalue,bitsallocated,bitsstored,highbit);
+				pixelvalue=this.getSignedImageValue(pixelvalue,bitsallocated,bitsstored,highbit);
 			}else{
-				this.getUnsignedImageValue(pixelvalue,bitsallocated,bitsstored,highbit);
+				pixelvalue=this.getUnsignedImageValue(pixelvalue,bitsallocated,bitsstored,highbit);
 			}
 			return pixelvalue;
 		}
@@ -455,9 +455,9 @@ namespace Analysis.Library {
 		}
 		private byte[] getRGBImage(DICOMValueField field,int index,int size,int width,int height,int planarconfiguration,int samplesperpixel){
 			byte[] image=new byte[width*height*samplesperpixel];
-			if(planarconfiguration==0){ // passthrough
+			if(planarconfiguration==0){ // interleaved, reordered to B,G,R
 				for(int i=0;i<image.Length;i++){
-					image[i]=field.ValueField[index+i];
+					image[i]=field.ValueField[index+(i-i%3)+(2-i%3)];
 				}
 			}else{ // planarconfiguration: PLANAR
 				// Each plane is width*height bytes long. Sample s is written to channel 2-s, so
