@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 
 namespace Analysis.Library
 {
@@ -16,9 +17,8 @@ namespace Analysis.Library
 		{
 			string thickness = ToString(field);
 
-			// Parsed with the current culture, so a decimal point may be misread under some
-			// locales.
-			return System.Convert.ToDouble(thickness);
+			// Parsed with the invariant culture, as the stored value uses a decimal point.
+			return System.Convert.ToDouble(thickness, CultureInfo.InvariantCulture);
 		}
 	}
 }
