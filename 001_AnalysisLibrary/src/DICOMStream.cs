@@ -569,6 +569,10 @@ namespace Analysis.Library
             }
 
             stream.Seek(startindex, System.IO.SeekOrigin.Begin);
+            if (conversion.Length == 0)
+            {
+                return;
+            }
             // 対象タグの最初を探す
             seekGroupLength(stream, transfersyntax, conversion[0].Tag);
 
@@ -780,6 +784,7 @@ namespace Analysis.Library
                         if (tag.GroupNumber == maininfo.GroupNumber)
                         {
                             tagF4 = 2;
+                            data = new byte[2];
                             stream.Seek(tagF4, System.IO.SeekOrigin.Current);
                         }
                         stream.Read(data, 0, data.Length);
