@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 
 namespace Analysis.Library
 {
@@ -16,8 +17,8 @@ namespace Analysis.Library
 		{
 			string height = ToString(field);
 
-			// Parsed as a double with the current culture's number format.
-			return System.Convert.ToDouble(height);
+			// Parsed as a double with the invariant culture's number format.
+			return System.Convert.ToDouble(height, CultureInfo.InvariantCulture);
 		}
 	}
 }
