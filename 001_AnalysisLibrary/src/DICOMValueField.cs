@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Net;
 
 namespace Analysis.Library {
@@ -45,7 +46,7 @@ namespace Analysis.Library {
 		#region メソッドオーバーライド
 		public override bool Equals(object obj) {
 			DICOMValueField target=(DICOMValueField)obj;
-			if(!this.source.Equals(target.source)){
+			if(!this.source.SequenceEqual(target.source)){
 				return false;
 			}
 			return true;
