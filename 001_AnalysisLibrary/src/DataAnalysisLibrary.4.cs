@@ -27,8 +27,8 @@ namespace Analysis.Library
 			// A point on the last column or row is accepted only when its fraction is zero; any
 			// positive fraction there would need a neighbour beyond the image, so -9999 is
 			// returned instead.
-			if (x == width && dx != 0) return -9999;
-			if (y == height && dy != 0) return -9999;
+			if (x == width - 1 && dx != 0) return -9999;
+			if (y == height - 1 && dy != 0) return -9999;
 
 			if (dx < 0 || dy < 0) return -9999;
 			if (dx >= 1 || dy >= 1) return -9999;
@@ -222,9 +222,9 @@ namespace Analysis.Library
 					firstlobenumber = lobenumberB;
 					lobenumber = PeakDetector(histogram, lobenumberA, out lobenumberB);
 					lobenumberA = lobenumberB;
-					// If PeakDetector returns -1, this index is read from outside the array. The
-					// loop therefore relies on a peak existing before lobenumberB reaches the end.
-					if (histogram[lobenumber] < average) break;
+					// If PeakDetector returns -1, no peak remains and lobenumberB is already at the
+					// end, so the loop stops without reading the histogram.
+					if (lobenumber < 0 || histogram[lobenumber] < average) break;
 				}
 
 				signal0 = 0;
@@ -1343,8 +1343,9 @@ namespace Analysis.Library
 			// included.
 			while (i <= Lpoint - 3)
 			{
-				// The sums are not reset between passes, so ring 0 is counted again each time i
-				// grows.
+				// The sums are reset at each pass, so every ring is counted only once.
+				centerBright = 0;
+				centerbtemp.Clear();
 				for (int j = 0; j < i; j++)
 				{
 					for (int k = 0; k < pitchImL; k++)
