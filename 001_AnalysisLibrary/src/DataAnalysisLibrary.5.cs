@@ -1071,14 +1071,19 @@ namespace Analysis.Library{
 			int val = 32;
 			
 			// work変数
-			short[] brightarray = new short[(im-2)*jm];
-			// The last two layers are left out; brightarray is stored column-major, im-2 entries
-			// per angular point.
+			ArrayList brightlist = new ArrayList();
+			// The last two layers are left out; LP holds jm points per layer, and points lying
+			// outside the image are skipped.
 			for(int j=0; j<im-2; j++){
 				for(int k=0; k<jm; k++){
-					brightarray[j + k*(im-2)] = brightG[LP[j + k*im].X + ct.X, LP[j + k*im].Y + ct.Y];
+					int x = LP[j*jm + k].X + ct.X;
+					int y = LP[j*jm + k].Y + ct.Y;
+					if(x >= 0 && x < brightG.GetLength(0) && y >= 0 && y < brightG.GetLength(1)){
+						brightlist.Add(brightG[x, y]);
+					}
 				}
 			}
+			short[] brightarray = (short[])brightlist.ToArray(typeof(short));
 			
 			//ヒストグラムの取得
 			Histogram hist = new Histogram(brightarray, (short)val);
