@@ -713,8 +713,16 @@ namespace Analysis.Library
 					{
 						index = j+i*width;
 					}
-					// Perpendicular distance from the pixel to the line j - y = (i - x)*m.
-					d = (float)(Math.Abs(j-y-(i-x)*m)/Math.Sqrt(1+m*m));
+					// Perpendicular distance from the pixel to the line j - y = (i - x)*m, or
+					// j - x = (i - y)*m when rows are scanned.
+					if (phi<=45)
+					{
+						d = (float)(Math.Abs(j-y-(i-x)*m)/Math.Sqrt(1+m*m));
+					}
+					else
+					{
+						d = (float)(Math.Abs(j-x-(i-y)*m)/Math.Sqrt(1+m*m));
+					}
 					if (d<1)
 					{
 						s = (float)(Math.Sqrt(grad[index].X*grad[index].X+grad[index].Y*grad[index].Y));
