@@ -98,7 +98,16 @@ namespace Analysis.Library {
 		/// <returns>成功すればtrue</returns>
 		public override bool Read() {
 			ArrayList filelines = this.readFileLines();
-			this.fileLinesToInfomation(ref filelines);
+			if(filelines==null) {
+				return false;
+			}
+			try {
+				this.fileLinesToInfomation(ref filelines);
+			}
+			catch(FormatException) {
+				imageValue=0;
+				return false;
+			}
 			return true;
 		}
 		
@@ -118,7 +127,7 @@ namespace Analysis.Library {
 		/// </summary>
 		/// <param name="filelines">ファイルの中身</param>
 		private void fileLinesToInfomation(ref ArrayList filelines) {
-			// One line of the list file yields one slice; an empty or unreadable file gives zero
+			// One line of the list file yields one slice; an empty file gives zero
 			// slices and empty arrays.
 			imageValue = filelines.Count;
 			imageFileName = new string[imageValue];
@@ -145,12 +154,15 @@ namespace Analysis.Library {
 		/// <param name="fsvalue">FSの値</param>
 		private void fileLineToInfomation(ref string line,out string imageno,out double fsvalue) {
 			int index;
-			// If no space is found, index equals the line length and the substring below starts
-			// past the end, which throws.
+			// If no space is found, index equals the line length and the line is rejected
+			// as malformed.
 			for(index=0;index<line.Length;index++) {
 				if(line[index]==' ') {
 					break;
 				}
+			}
+			if(index>=line.Length) {
+				throw new FormatException();
 			}
 			imageno=line.Substring(0,index);
 			// The scale factor is everything after the first space, parsed with the current
@@ -166,15 +178,20 @@ namespace Analysis.Library {
 			ArrayList buffer = new ArrayList();
 			StreamReader sr = null;
 			try {
-				// Any open or read error is swallowed, so the caller sees only the lines read
-				// before the failure.
+				// Any open or read error yields null, so the caller can report the failure.
+				// Blank lines are skipped.
 				sr = new StreamReader(System.IO.File.OpenRead(name),Encoding.ASCII);
 				sr.BaseStream.Seek(0, SeekOrigin.Begin);
 				while(sr.Peek() > -1) {
-					buffer.Add(sr.ReadLine());
+					string readline = sr.ReadLine();
+					if(readline.Trim().Length>0) {
+						buffer.Add(readline);
+					}
 				}
 			}
-			catch(Exception){}
+			catch(Exception){
+				buffer = null;
+			}
 			finally {
 				if(sr!=null) {
 					sr.Close();
