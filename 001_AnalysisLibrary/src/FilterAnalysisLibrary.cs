@@ -1289,20 +1289,22 @@ namespace Analysis.Library
                 data_out[s] = new short[width, height];
                 buf *= 2;
 
-                // Each block is read whole, so indices stay in range only when width and height
-                // are multiples of buf.
+                // Blocks at the right and bottom edges are cut to the pixels that remain, and
+                // their mean uses only those pixels.
                 for (int i = 0; i < width; i = i + buf)
                     for (int j = 0; j < height; j = j + buf) {
+                        int bw = Math.Min(buf, width - i);
+                        int bh = Math.Min(buf, height - j);
                         float d = 0;
-                        for (int p = 0; p < buf; p++)
-                            for (int q = 0; q < buf; q++)
+                        for (int p = 0; p < bw; p++)
+                            for (int q = 0; q < bh; q++)
                                 d += data_in[i + p, j + q];
                         if (d >= 0)
-                            data_out[s][i, j] = (short)(d / (buf * buf) + 0.5F);
+                            data_out[s][i, j] = (short)(d / (bw * bh) + 0.5F);
                         else
-                            data_out[s][i, j] = (short)(d / (buf * buf) - 0.5F);
-                        for (int y = 0; y < buf; y++)
-                            for (int z = 0; z < buf; z++)
+                            data_out[s][i, j] = (short)(d / (bw * bh) - 0.5F);
+                        for (int y = 0; y < bw; y++)
+                            for (int z = 0; z < bh; z++)
                                 data_out[s][i + y, j + z] = data_out[s][i, j];
                     }
             }
@@ -2147,7 +2149,7 @@ namespace Analysis.Library
         }
         /// <summary>
         /// The levels stay at full size, with each 2^s block set to its mean. As in the array
-        /// overload, blocks must fit the width and height.
+        /// overload, blocks at the edges are cut to the pixels that remain.
         /// </summary>
         public static void FilterHierarchy(D2ImageData data_in, out D2ImageData[] data_out)
         {
@@ -2187,16 +2189,18 @@ namespace Analysis.Library
 
                 for (int i = 0; i < width; i = i + buf)
                     for (int j = 0; j < height; j = j + buf) {
+                        int bw = Math.Min(buf, width - i);
+                        int bh = Math.Min(buf, height - j);
                         n = 0;
-                        for (int p = 0; p < buf; p++)
-                            for (int q = 0; q < buf; q++)
+                        for (int p = 0; p < bw; p++)
+                            for (int q = 0; q < bh; q++)
                                 n += data_in[i + p + (j + q) * width];
                         if (n >= 0)
-                            d = (short)(n / (buf * buf) + 0.5F);
+                            d = (short)(n / (bw * bh) + 0.5F);
                         else
-                            d = (short)(n / (buf * buf) - 0.5F);
-                        for (int y = 0; y < buf; y++)
-                            for (int z = 0; z < buf; z++)
+                            d = (short)(n / (bw * bh) - 0.5F);
+                        for (int y = 0; y < bw; y++)
+                            for (int z = 0; z < bh; z++)
                                 data_out[s][i + y + (j + z) * width] = d;
                     }
             }
