@@ -152,13 +152,13 @@ namespace Analysis.Library {
 		/// <param name="g">緑</param>
 		/// <param name="b">青</param>
 		private void toHSI(int r,int g,int b) {
-			if(0>r && r>255) {
+			if(0>r || r>255) {
 				throw new ArgumentOutOfRangeException("r","赤は0～255の範囲でなければなりません。");
 			}
-			if(0>g && g>255) {
+			if(0>g || g>255) {
 				throw new ArgumentOutOfRangeException("g","緑は0～255の範囲でなければなりません。");
 			}
-			if(0>b && b>255) {
+			if(0>b || b>255) {
 				throw new ArgumentOutOfRangeException("b","青は0～255の範囲でなければなりません。");
 			}
 			int max,min;
