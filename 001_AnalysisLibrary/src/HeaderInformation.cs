@@ -112,10 +112,12 @@ namespace Analysis.Library {
 		/// </summary>
 		/// <param name="reader">XMLデータの読み込み先</param>
 		public void ReadXML(XmlTextReader reader) {
-			// Skips forward to the header element; if it never appears the loop does not stop at
-			// end of input.
+			// Skips forward to the header element; if it never appears the values already held
+			// are kept.
 			while(reader.Name!=XMLElement_HeaderInformation) {
-				reader.Read();
+				if(!reader.Read()) {
+					return;
+				}
 			}
 			// Unknown child elements are ignored and each known section replaces the existing one,
 			// so sections missing from the file keep the values already held.
