@@ -135,9 +135,9 @@ namespace Analysis.Library {
 			this.modeValue.Value = (ArrayList)mode.Value;
 			float averagevalue,dispersionvalue,standarddeviation;
 			DataAnalysisLibrary.GetStatisticalValue(histogram,out averagevalue,out dispersionvalue,out standarddeviation);
-			// Bins start at the minimum, so the bin-index mean is shifted back to a real value
-			// here, unlike the other constructors.
-			this.averageValue = averagevalue+minValue;
+			// Bins start at the minimum, so the bin-index mean is kept as is, like the other
+			// constructors, and the Real properties map it back.
+			this.averageValue = averagevalue;
 			this.dispersionValue = dispersionvalue;
 			this.standardDeviation = standarddeviation;
 		}
@@ -395,7 +395,7 @@ namespace Analysis.Library {
 			}
 			// Only histograms with the same range and limits can be added; any mismatch returns
 			// null.
-			Histogram addhistogram = new Histogram(histogram1.minValue,histogram1.maxValue);
+			Histogram addhistogram = new Histogram(histogram1.minValue,histogram1.maxValue,histogram1.range);
 			int length = histogram1.histogram.Length;
 			for(int i=0;i<length;i++) {
 				addhistogram.histogram[i] = histogram1.histogram[i]+histogram2.histogram[i];
@@ -447,7 +447,7 @@ namespace Analysis.Library {
 			modevalue = new short[modeValue.Value.Count];
 			count = modeValue.Count;
 			for(int i=0;i<modevalue.Length;i++) {
-				modevalue[i] =(short)ArithmeticConstant.RoundOff(this.getRealValue((double)modeValue.Value[i]));
+				modevalue[i] =(short)ArithmeticConstant.RoundOff(this.getRealValue(Convert.ToDouble(modeValue.Value[i])));
 			}
 		}
 
