@@ -126,7 +126,7 @@ namespace Analysis.Library
 
 			for ( value = 0; value < range; value++ )
 			{
-				for ( index = 0; index < Accuracy; index++ )
+				for ( index = 0; index < Accuracy * 2; index++ )
 				{
 					datapoint = value * Accuracy * 2 + index;
 					numberSearch[datapoint] = -1;
@@ -160,7 +160,7 @@ namespace Analysis.Library
 
 			for ( value = 0; value < Accuracy; value++ )
 			{
-				datapoint = ( tmp + range / 2 ) * Accuracy * 2 + value;
+				datapoint = ( tmp + range / 2 ) * Accuracy * 2 + Accuracy + value;
 				numberSearch[datapoint] = number - 1;
 			}
 
