@@ -178,7 +178,10 @@ namespace Analysis.Library
 			}
 			finally
 			{
-				infFile.Close();
+				if ( infFile != null )
+				{
+					infFile.Close();
+				}
 			}
 
 			return readdata;
