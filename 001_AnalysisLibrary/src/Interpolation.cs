@@ -213,11 +213,11 @@ namespace Analysis.Library
 			bool eof;		
 			bool corner;	
 
-			// Point fields are ints, so this slope uses integer division. For example, dy=3 and
-			// dx=2 give 1.
+			// Point fields are ints, so the numerator is cast to float before dividing. For
+			// example, dy=3 and dx=2 give 1.5.
 			if (tempD[1].X != tempD[0].X)
 			{
-				yf = (tempD[1].Y - tempD[0].Y)/(tempD[1].X - tempD[0].X);
+				yf = (float)(tempD[1].Y - tempD[0].Y)/(tempD[1].X - tempD[0].X);
 				spline = true;
 			}
 			else
@@ -279,7 +279,7 @@ namespace Analysis.Library
 						}
 					
 						float yi;
-						yi = (tempD[i-1].Y - tempD[i-2].Y)/(tempD[i-1].X - tempD[i-2].X);
+						yi = (float)(tempD[i-1].Y - tempD[i-2].Y)/(tempD[i-1].X - tempD[i-2].X);
 						GetSplinY2prime(xa,ya,yf,yi,y2a);
 
 						int yj;		// 値
@@ -410,7 +410,7 @@ namespace Analysis.Library
 						// the previous start slope is passed as the end slope.
 						float yf_buf = yf;		// 方向を逆にするとき前の値を保存
 
-						yf = (tempD[i-2].Y - tempD[i-1].Y)/(tempD[i-2].X - tempD[i-1].X);
+						yf = (float)(tempD[i-2].Y - tempD[i-1].Y)/(tempD[i-2].X - tempD[i-1].X);
 						GetSplinY2prime(xa,ya,yf,yf_buf,y2a);
 
 						int yj;		// 値
@@ -533,7 +533,7 @@ namespace Analysis.Library
 						}
 					
 						float yi;
-						yi = (tempD[i-1].X - tempD[i-2].X)/(tempD[i-1].Y - tempD[i-2].Y);
+						yi = (float)(tempD[i-1].X - tempD[i-2].X)/(tempD[i-1].Y - tempD[i-2].Y);
 						GetSplinY2prime(xa,ya,yf,yi,y2a);
 
 						int yj;		// 値
@@ -598,6 +598,7 @@ namespace Analysis.Library
 							// 向きが変わる
 							if (tempD[i].Y < tempD[i-1].Y) 
 							{
+								yf = yi;
 								spline = false;
 								dir = -1;
 							}
@@ -653,7 +654,7 @@ namespace Analysis.Library
 						float yf_buf = yf;	// 方向を逆にするとき前の値を保存
 
 						// ２階微分を得る
-						yf = (tempD[i-2].X - tempD[i-1].X)/(tempD[i-2].Y - tempD[i-1].Y);
+						yf = (float)(tempD[i-2].X - tempD[i-1].X)/(tempD[i-2].Y - tempD[i-1].Y);
 						GetSplinY2prime(xa,ya,yf,yf_buf,y2a);
 
 						int yj,yjMin,yjMax;
