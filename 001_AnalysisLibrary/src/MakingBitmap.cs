@@ -51,15 +51,19 @@ namespace Analysis.Library
             this.size = bitmap.Size;
             this.format = bitmap.PixelFormat;
             int depth = this.pixelDepth();
-            // Assumes rows have no padding: Width * Height * depth bytes are copied from Scan0,
-            // which matches the locked stride only when Width * depth is a multiple of 4.
+            // The data array holds rows of Width * depth bytes with no padding; each row is copied
+            // from Scan0 using the locked stride.
             int length = (int)(this.size.Width * this.size.Height * depth);
+            int rowlength = this.size.Width * depth;
             // An unsupported format gives depth 0 and an empty array, so nothing is copied.
             this.data = new byte[length];
             try
             {
                 bmpdata = bitmap.LockBits(new Rectangle(0, 0, size.Width, size.Height), ImageLockMode.ReadOnly, this.format);
-                System.Runtime.InteropServices.Marshal.Copy(bmpdata.Scan0, this.data, 0, this.data.Length);
+                for (int y = 0; y < this.size.Height; y++)
+                {
+                    System.Runtime.InteropServices.Marshal.Copy(new IntPtr(bmpdata.Scan0.ToInt64() + (long)y * bmpdata.Stride), this.data, y * rowlength, rowlength);
+                }
             }
             finally
             {
@@ -213,9 +217,18 @@ namespace Analysis.Library
                     try
                     {
                         bmpdata = bitmap.LockBits(new Rectangle(0, 0, this.size.Width, this.size.Height), ImageLockMode.ReadWrite, this.format);
-                        // Copies data.Length bytes straight to Scan0, so it relies on the same
-                        // unpadded row layout as the constructors.
-                        System.Runtime.InteropServices.Marshal.Copy(this.data, 0, bmpdata.Scan0, this.data.Length);
+                        // Copies the unpadded rows of the data array to Scan0 using the locked
+                        // stride.
+                        int rowlength = this.size.Width * depth;
+                        for (int y = 0; y < this.size.Height; y++)
+                        {
+                            int count = Math.Min(rowlength, this.data.Length - y * rowlength);
+                            if (count <= 0)
+                            {
+                                break;
+                            }
+                            System.Runtime.InteropServices.Marshal.Copy(this.data, y * rowlength, new IntPtr(bmpdata.Scan0.ToInt64() + (long)y * bmpdata.Stride), count);
+                        }
                     }
                     finally
                     {
