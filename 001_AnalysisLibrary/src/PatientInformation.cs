@@ -336,7 +336,10 @@ namespace Analysis.Library
             //
             while (reader.Name != XMLElement_PatientInformation)
             {
-                reader.Read();
+                if (!reader.Read())
+                {
+                    return;
+                }
             }
 
             while (reader.Read())
