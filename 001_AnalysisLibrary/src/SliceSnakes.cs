@@ -749,8 +749,8 @@ namespace Analysis.Library
 
 			this.process.LatticePoint = latticepoint;
 			this.process.CurrentSlice = this.image.ImageData[currentno];
-			this.process.NextSlice = this.image.ImageData[currentno + 1];
-			this.process.PrevSlice = this.image.ImageData[currentno - 1];
+			this.process.NextSlice = this.image.ImageData[Math.Min(currentno + 1, this.image.ImageData.D2ImageNumber - 1)];
+			this.process.PrevSlice = this.image.ImageData[Math.Max(currentno - 1, 0)];
 			this.process.SliceMask = this.mask[currentno];
 
 			// Initialize the "Snakes process parts of the tracking destination".
