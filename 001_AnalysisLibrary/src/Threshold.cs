@@ -160,11 +160,13 @@ namespace Analysis.Library
 		/// </summary>
 		public void ReadXML( XmlTextReader reader )
 		{
-			// Skips forward to the Threshold element; if the element is absent this loop never
-			// ends.
+			// Skips forward to the Threshold element; if the element is absent nothing is read.
 			while( reader.Name != XMLElement_Threshold )
 			{
-				reader.Read();
+				if( !reader.Read() )
+				{
+					return;
+				}
 			}
 			while( reader.Read() )
 			{
