@@ -409,14 +409,16 @@ namespace Analysis.Library
 			this.hScrollBar_WindowWidth.Value = this.threshold.WindowWidth;
 
 			//Numeric Updown
+			int windowLevel = this.threshold.WindowLevel;
+			int windowWidth = this.threshold.WindowWidth;
 			this.numericUpDown_WindowLevel.Minimum = (decimal)this.threshold.MinValue;
 			this.numericUpDown_WindowWidth.Minimum = 1;
 			this.numericUpDown_WindowLevel.Maximum = (decimal)this.threshold.MaxValue;
 			this.numericUpDown_WindowWidth.Maximum = this.threshold.WindowWidth;
 			// As with the scroll bars, Value is assigned only after the range, and it fires
 			// ValueChanged, which writes the same value back into the threshold and the bar.
-			this.numericUpDown_WindowLevel.Value = this.threshold.WindowLevel;
-			this.numericUpDown_WindowWidth.Value = this.threshold.WindowWidth;
+			this.numericUpDown_WindowLevel.Value = windowLevel;
+			this.numericUpDown_WindowWidth.Value = windowWidth;
 			this.numericUpDown_WindowLevel.Increment = 1;
 			this.numericUpDown_WindowWidth.Increment = 1;
 		}
