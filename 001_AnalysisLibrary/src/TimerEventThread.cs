@@ -297,7 +297,7 @@ namespace Analysis.Library
         protected void Start()
         {
             thread.Start();
-            while (!thread.IsAlive);
+            while (!thread.IsAlive && (thread.ThreadState & ThreadState.Unstarted) != 0);
 
             Thread.Sleep(1);
         }
