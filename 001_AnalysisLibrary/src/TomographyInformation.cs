@@ -353,10 +353,12 @@ namespace Analysis.Library {
 		/// </summary>
 		
 		public void ReadXML( XmlTextReader reader ) {
-			// Skips forward to the TomographyInformation element; if the stream has none, Read at
-			// end of input leaves Name empty and this loop does not end.
+			// Skips forward to the TomographyInformation element; if the stream has none, the
+			// method returns at end of input without changing any field.
 			while( (reader.Name != XMLElement_TomographyInformation) ) {
-				reader.Read();
+				if( !reader.Read() ) {
+					return;
+				}
 			}
 			// Fields are read directly into the private members, so loading succeeds even when the
 			// object is read-only.
@@ -416,9 +418,7 @@ namespace Analysis.Library {
 		public object Clone() {
 			
 			TomographyInformation clone        = new TomographyInformation();
-			// imagePosition is assigned by reference or by value depending on what CoordinateF is;
-			// manufacturer, tube voltage, tube current and Series Instance UID are not copied and
-			// stay at their defaults in the clone.
+			// imagePosition is assigned by reference or by value depending on what CoordinateF is.
 			clone.imagePosition      = this.imagePosition;
 			clone.instanceNumber     = this.instanceNumber;
 			clone.contentTime        = this.contentTime;
@@ -426,6 +426,10 @@ namespace Analysis.Library {
 			clone.fieldOfView        = this.fieldOfView;
 			clone.seriesNumber       = this.seriesNumber;
 			clone.modality           = this.modality;
+			clone.manufact           = this.manufact;
+			clone.tubeVoltage        = this.tubeVoltage;
+			clone.tubeCurrent        = this.tubeCurrent;
+			clone.seriesInstanceUID  = this.seriesInstanceUID;
 			// The clone inherits the read-only state, so cloning a read-only object does not give
 			// an editable copy.
 			clone.readOnlyFlag       = this.readOnlyFlag;
