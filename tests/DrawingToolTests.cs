@@ -114,8 +114,13 @@ namespace Analysis.Tests
 			slice(1, 0)[7] = 2;
 			Reflect.Call(form, "OnKeyDown", new KeyEventArgs(Keys.Control | Keys.V));
 			Assert.Equal(new byte[] { 2, 2 }, new[] { slice(1, 0)[5], slice(1, 0)[7] });
+			// Both edits leave the mask unsaved, so that leaving the program asks about it.
+			MaskDataPack pasted = (MaskDataPack)analysis.MaskData[1].Data;
+			Assert.Equal("Changed", Reflect.Get<ListView>(control, "listView_Mask").Items[1].SubItems[5].Text);
+			pasted.IsSaved = true;
 			Reflect.Call(form, "OnKeyDown", new KeyEventArgs(Keys.Control | Keys.D));
 			Assert.Equal(new byte[] { 0, 0, 1 }, new[] { slice(1, 0)[5], slice(1, 0)[7], slice(0, 0)[5] });
+			Assert.False(pasted.IsSaved);
 		}
 	}
 }

@@ -39,6 +39,14 @@ namespace Analysis.Tests
 			Bitmap shown = analysis[0].Bitmap;
 			Assert.Equal(Color.FromArgb(0, 0, 76), shown.GetPixel(5, 5));
 			Assert.Equal(Color.FromArgb(0, 0, 0), shown.GetPixel(6, 5));
+
+			// マスク表示 in the menu hides the masks of both displays, and both tabs show it.
+			Panel.Drop(control, "pictureBox_B", DataTypes.ImageData, 0);
+			Panel.Drop(control, "pictureBox_B", DataTypes.MaskData, 0);
+			Reflect.Call(form, "menuItem_VisibleMask_Click", form, EventArgs.Empty);
+			foreach (string display in new[] { "displayControl_A", "displayControl_B" })
+				Assert.False(Reflect.Get<CheckBox>(Reflect.Get<DisplayControl>(control, display), "checkBox_Mask").Checked);
+			Assert.Equal(Color.FromArgb(0, 0, 0), analysis[1].Bitmap.GetPixel(5, 5));
 		}
 
 		[Fact]

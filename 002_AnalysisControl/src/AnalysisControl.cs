@@ -1064,7 +1064,7 @@ namespace  Analysis.Control
 		{ set{ int disp = (int)DisplayTypes.A; this.analysis[disp].IsMaskVisible = value; this.displayControl_A.RefreshAnalysisData();  this.refreshImage();} }
 
 		public bool MaskVisibleB
-		{ set{ int disp = (int)DisplayTypes.B; this.displayControl_B.RefreshAnalysisData(); this.analysis[disp].IsMaskVisible = value;} }
+		{ set{ int disp = (int)DisplayTypes.B; this.analysis[disp].IsMaskVisible = value; this.displayControl_B.RefreshAnalysisData();  this.refreshImage();} }
 
 		
 		public void LoadImage()
@@ -1907,6 +1907,8 @@ namespace  Analysis.Control
 							dat[i] = maskvalue;
 						}
 					}
+					maskdatapack.IsSaved = false;
+					this.refreshMaskListInformation();
 					this.drawDisplay();
 					this.refreshImage();
 					break;
@@ -1917,6 +1919,8 @@ namespace  Analysis.Control
 						// Ctrl+D clears every pixel of the current slice of the working mask.
 						dat[i] = 0;
 					}
+					maskdatapack.IsSaved = false;
+					this.refreshMaskListInformation();
 					this.drawDisplay();
 					this.refreshImage();
 					break;
