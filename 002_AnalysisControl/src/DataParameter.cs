@@ -23,10 +23,12 @@ namespace Analysis.Control {
         }
 
         public void ReadXML(XmlTextReader reader) {
-            // Skips forward until the reader is on a Parameter node. This loops without end if no
-            // such node follows.
+            // Skips forward until the reader is on a Parameter node. This returns at the end of the
+            // document if no such node follows.
             while (reader.Name != xmlElementParameter) {
-                reader.Read();
+                if (!reader.Read()) {
+                    return;
+                }
             }
             // Reads the children of Parameter. A repeated FileName element overwrites the earlier
             // one, and parsing stops at the closing Parameter tag.
