@@ -138,7 +138,7 @@ namespace Analysis.Control
 		*/
 		{
 			// Returns before drawing when the list holds no images.
-			if (bitmaps.Count == 0)
+			if (bitmaps == null || bitmaps.Count == 0)
 			{
 				return;
 			}
