@@ -183,7 +183,7 @@ namespace Analysis.Library
             // it.
             while (reader.Name != XMLElement_Coordinate)
             {
-                reader.Read();
+                if (!reader.Read()) return;
             }
             // Unknown child elements are ignored and missing ones keep their current values, so
             // call Initialize first for a clean read.

@@ -166,11 +166,11 @@ namespace Analysis.Library
 
     public void ReadXML(System.Xml.XmlTextReader reader)
     {
-      // Skips forward until a node named Coordinate; if none follows, this loop does not end on
-      // its own.
+      // Skips forward until a node named Coordinate; if none follows, the method returns at the
+      // end of input.
       while(reader.Name != XMLElement_Coordinate)
       {
-        reader.Read();
+        if(!reader.Read()) return;
       }
 
       // Child elements other than X, Y or Z are passed over, and a missing component keeps its

@@ -280,7 +280,7 @@ namespace Analysis.Library
 		/// </summary>
 		public void ReadXML(XmlTextReader reader)
 		{
-			while(reader.Name != typeof(D2ImageDataF).Name) reader.Read();
+			while(reader.Name != typeof(D2ImageDataF).Name) if(!reader.Read()) return;
 			while(reader.Read())
 			{
 				if(reader.NodeType == XmlNodeType.Element && reader.LocalName.IndexOf(XMLLocalName_Unit) > 0)

@@ -253,7 +253,7 @@ namespace Analysis.Library
 		public void ReadXML(XmlTextReader reader)
 		{
 			// Get the <D3MaskData> element.
-			while(reader.Name != typeof(D3MaskData).Name) reader.Read();
+			while(reader.Name != typeof(D3MaskData).Name) if(!reader.Read()) return;
 
 			// The first element after <D3MaskData> starts the parse. The existing slices are
 			// discarded even if the header later turns out to be invalid.
@@ -306,7 +306,7 @@ namespace Analysis.Library
 					// Moves to the next element.
 					while(reader.Name != D3MaskData.XMLElement_MaskData)
 					{
-						reader.Read();
+						if(!reader.Read()) return;
 					}
 					
 					// Get the SliceData.

@@ -151,7 +151,7 @@ namespace Analysis.Library
 			// Element_Matrix 要素を見つけるまで読み込み
 			while(reader.Name != XMLElement_Matrix) 
 			{
-				reader.Read();
+				if(!reader.Read()) return;
 			}
 			while(reader.Read())
 			{

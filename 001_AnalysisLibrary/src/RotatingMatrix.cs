@@ -406,7 +406,7 @@ namespace Analysis.Library {
       // Nodes are skipped until the reader reaches the RotatingMatrix element, whatever comes
       // before it.
       while(reader.Name != XMLElement_RotatingMatrix) {
-        reader.Read();
+        if(!reader.Read()) return;
       }
 
       while(reader.Read()) {
