@@ -251,6 +251,28 @@ namespace Analysis.Tests
 		}
 
 		[Fact]
+		public void DecimalStringsKeepTheirPointUnderACommaLocale()
+		{
+			string folder = DicomSeries.Folder();
+			System.Globalization.CultureInfo culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+			try
+			{
+				System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+				MultiSeriesDICOMImageFile file = new MultiSeriesDICOMImageFile(DicomSeries.Write(folder, 4));
+				Assert.True(file.Read());
+				Analysis.Library.DataInformation data = file.ImageBaseData.Information.Data;
+				Assert.Equal(new[] { 0.5f, 0.5f }, new[] { data.PixelSize.X, data.PixelSize.Y });
+				// The slice step is counted in pixels: 2.5 mm between positions over 0.5 mm.
+				Assert.Equal(5, data.SliceStep);
+			}
+			finally
+			{
+				System.Threading.Thread.CurrentThread.CurrentCulture = culture;
+				Directory.Delete(folder, true);
+			}
+		}
+
+		[Fact]
 		public void FolderWithoutASeriesIsNotRead()
 		{
 			string folder = DicomSeries.Folder();

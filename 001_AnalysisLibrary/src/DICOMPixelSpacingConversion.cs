@@ -28,7 +28,7 @@ namespace Analysis.Library
 
             double[] pixelspacing = new double[tempspacings.Count];
             for (int i = 0; i < pixelspacing.Length; ++i)
-                pixelspacing[i] = System.Convert.ToDouble(tempspacings[i]);
+                pixelspacing[i] = System.Convert.ToDouble(tempspacings[i], System.Globalization.CultureInfo.InvariantCulture);
 
             return pixelspacing;
 		}

@@ -16,8 +16,8 @@ namespace Analysis.Library
 		{
 			string diameter = ToString(field);
 
-			// Parsed as a double with the current culture's number format; blank text throws.
-			return System.Convert.ToDouble(diameter);
+			// Parsed as a double with the invariant culture's number format; blank text throws.
+			return System.Convert.ToDouble(diameter, System.Globalization.CultureInfo.InvariantCulture);
 		}
 	}
 }

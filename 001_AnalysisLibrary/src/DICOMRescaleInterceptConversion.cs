@@ -16,8 +16,8 @@ namespace Analysis.Library
 		{
 			string rescaleintercept = ToString(field);
 
-			// Parsed as a double with the current culture's number format.
-			return System.Convert.ToDouble(rescaleintercept);
+			// Parsed as a double with the invariant culture's number format.
+			return System.Convert.ToDouble(rescaleintercept, System.Globalization.CultureInfo.InvariantCulture);
 		}
 	}
 }

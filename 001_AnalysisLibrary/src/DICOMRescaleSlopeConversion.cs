@@ -16,8 +16,8 @@ namespace Analysis.Library
 		{
 			string rescaleslope = ToString(field);
 
-			// Parsed as a double with the current culture's number format.
-			return System.Convert.ToDouble(rescaleslope);
+			// Parsed as a double with the invariant culture's number format.
+			return System.Convert.ToDouble(rescaleslope, System.Globalization.CultureInfo.InvariantCulture);
 		}
 	}
 }
