@@ -6,7 +6,7 @@ using Xunit;
 namespace Analysis.Tests
 {
 	/// <summary>
-	/// The native entry points that 002 calls, through the classes that call them.
+	/// The native entry points that Analysis.Control calls, through the classes that call them.
 	/// </summary>
 	public class MaskProcessingTests
 	{
