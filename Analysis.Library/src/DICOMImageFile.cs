@@ -42,8 +42,8 @@ namespace Analysis.Library
             : base(filenames[0], FileTypes.DICOM)
         {
             // One tag array is shared by every DICOMFile in the folder, so each file parses only
-            // these twelve elements; fields outside this list, such as content time or rows, keep
-            // their defaults in the extracted information.
+            // these twelve elements and those the pixel data depends on, such as rows; fields
+            // outside them, such as content time, keep their defaults in the extracted information.
             DICOMValueConversion[] tags = new DICOMValueConversion[12] {
                                     new DICOMStudyDateConversion(),
                                     new DICOMStudyTimeConversion(),

@@ -330,8 +330,8 @@ namespace Analysis.Library {
 		#region ICloneable メンバ
 
 		/// <summary>
-		/// The copy keeps the read-only flag. The same pixelSize object is shared between original
-		/// and copy.
+		/// The copy keeps the read-only flag. pixelSize is a struct, so the copy holds its own
+		/// value.
 		/// </summary>
 		public object Clone()
 		{
