@@ -222,12 +222,7 @@ namespace Analysis.Library
                         int rowlength = this.size.Width * depth;
                         for (int y = 0; y < this.size.Height; y++)
                         {
-                            int count = Math.Min(rowlength, this.data.Length - y * rowlength);
-                            if (count <= 0)
-                            {
-                                break;
-                            }
-                            System.Runtime.InteropServices.Marshal.Copy(this.data, y * rowlength, new IntPtr(bmpdata.Scan0.ToInt64() + (long)y * bmpdata.Stride), count);
+                            System.Runtime.InteropServices.Marshal.Copy(this.data, y * rowlength, new IntPtr(bmpdata.Scan0.ToInt64() + (long)y * bmpdata.Stride), rowlength);
                         }
                     }
                     finally
