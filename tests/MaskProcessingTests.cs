@@ -41,6 +41,14 @@ namespace Analysis.Tests
 			for (int i = 0; i < 64; i++) if (merged.Mask[1][i] != 0) count++;
 			Assert.Equal(7, count);
 			Assert.Equal(3, merged.Mask[1][2 * 8 + 2]);
+
+			// The slice pointers that the merge hands to the native code still reach the slices
+			// after a collection.
+			D3MaskData fresh = Series.Square(2, 8, 1, 1, 2);
+			System.IntPtr[] heads = fresh.HeadPointer();
+			System.GC.Collect();
+			fresh[0][0] = 5;
+			Assert.Equal(5, System.Runtime.InteropServices.Marshal.ReadByte(heads[0]));
 		}
 
 		[Fact]

@@ -270,18 +270,23 @@ namespace Analysis.Control
             // input, a pointer to that input's own pointer array.
             IntPtr[] mask = maskdata.HeadPointer();
             IntPtr[] masklist_p = new IntPtr[masklist.Length];
+            System.Runtime.InteropServices.GCHandle[] pins = new System.Runtime.InteropServices.GCHandle[masklist.Length];
             for (int i = 0; i < masklist.Length; i++)
             {
                 D3MaskData data = masklist[i];
                 IntPtr[] maskdata_p = data.HeadPointer();
-                // UnsafeAddrOfPinnedArrayElement returns an address but does not pin; maskdata_p
-                // is only a local, so the garbage collector may move or collect it before the
-                // native call reads it.
-                masklist_p[i] = System.Runtime.InteropServices.Marshal.UnsafeAddrOfPinnedArrayElement(maskdata_p, 0);
+                // Each input's pointer array is pinned, and so kept alive and in place, until the
+                // native call has returned.
+                pins[i] = System.Runtime.InteropServices.GCHandle.Alloc(maskdata_p, System.Runtime.InteropServices.GCHandleType.Pinned);
+                masklist_p[i] = pins[i].AddrOfPinnedObject();
             }
             Size size = maskdata.MaskSize;
             int value = maskdata.D2MaskNumber;
             E_MergeMaskVolume(masklist_p, mask, maskvalue, masklist.Length, size.Width, size.Height, value);
+            for (int i = 0; i < pins.Length; i++)
+            {
+                pins[i].Free();
+            }
         }
 
         private byte getSettableMaskValue()
@@ -567,10 +572,13 @@ namespace Analysis.Control
             System.IO.Directory.CreateDirectory(path);
             DataInformation maskdata = this.mask[maskno];
             bool success = this.saveMaskInformation((path + "\\" + System.IO.Path.GetFileNameWithoutExtension(directorypath) + ".mask"), maskdata);
-            if (success)
+            if (success && this.saveMaskData(path, maskdata))
             {
-                this.saveMaskData(path, maskdata);
                 ((MaskDataPack)maskdata.Data).IsSaved = true;
+            }
+            else
+            {
+                System.Windows.Forms.MessageBox.Show("マスクデータを書き込めず、保存できませんでした。", "マスクデータの保存失敗", MessageBoxButtons.OK, MessageBoxIcon.Warning);
             }
         }
 
@@ -623,8 +631,8 @@ namespace Analysis.Control
                 writer.WriteEndElement();
                 writer.WriteEndElement();
                 writer.WriteEndDocument();
-                // result becomes true only when every write succeeded; any exception is swallowed
-                // and leads to false, so no slice files are written.
+                // result becomes true only when every write succeeded, and goes back to false if
+                // the flush on closing fails; on false no slice files are written.
                 result = true;
             }
             catch (Exception)
@@ -633,16 +641,25 @@ namespace Analysis.Control
             }
             finally
             {
-                if (writer != null)
+                // Closing flushes what is left, which fails on a full disk; that is a failed write.
+                try
                 {
-                    writer.Close();
+                    if (writer != null)
+                    {
+                        writer.Close();
+                    }
+                }
+                catch (Exception)
+                {
+                    result = false;
                 }
             }
             return result;
         }
 
-        private void saveMaskData(string directoryname, DataInformation maskdata)
+        private bool saveMaskData(string directoryname, DataInformation maskdata)
         {
+            bool result = true;
             D3MaskData mask;
             Parameter parameter;
 
@@ -659,8 +676,12 @@ namespace Analysis.Control
                 filename += ((DataParameter)parameter[i]).FileName + ".mdat";
                 MaskDataFile file = new MaskDataFile(filename);
                 file.Data = mask[i];
-                file.Write();
+                if (!file.Write())
+                {
+                    result = false;
+                }
             }
+            return result;
         }
 
         //------------------------------------------------------------

@@ -19,6 +19,8 @@ namespace Analysis.Library
 
 		#region [Register Members]
 		private short[] data;
+		// Keeps data in place for the address that HeadPointer returns.
+		private GCHandle pin;
 		private Size dataSize;
 		#endregion
 
@@ -286,10 +288,22 @@ namespace Analysis.Library
 		//  		Creation data: 2004/12/17
 		private IntPtr getHeadPointer()
 		{
-			// The address is fixed only while the array is pinned. The garbage collector can move
-			// an unpinned array, so the caller must pin it for as long as the pointer is used.
-			IntPtr headpointer = Marshal.UnsafeAddrOfPinnedArrayElement(data, 0);
+			// The array is pinned on first use and stays pinned until this image is collected, so
+			// the address that native code receives stays valid.
+			if(!this.pin.IsAllocated)
+			{
+				this.pin = GCHandle.Alloc(data, GCHandleType.Pinned);
+			}
+			IntPtr headpointer = this.pin.AddrOfPinnedObject();
 			return headpointer; 
+		}
+
+		~D2ImageData()
+		{
+			if(this.pin.IsAllocated)
+			{
+				this.pin.Free();
+			}
 		}
 
 

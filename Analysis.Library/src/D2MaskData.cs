@@ -26,6 +26,10 @@ namespace Analysis.Library
         /// マスクのサイズです。
         /// </summary>
 		private Size size;
+        /// <summary>
+        /// HeadPointer が返すアドレスのため、マスク配列を固定しておくハンドルです。
+        /// </summary>
+        private GCHandle pin;
 
 		[DllImport("AnalysisProcessing.dll", EntryPoint = "E_PixelDataToMaskData", CharSet = CharSet.Ansi, CallingConvention = CallingConvention.StdCall)]
 		private static extern void toMaskData(IntPtr pixeldata, int color, byte[] maskdata, byte maskvalue, int width, int height, int depth);
@@ -124,10 +128,22 @@ namespace Analysis.Library
         /// <returns>マスク配列の先頭ポインタが返ります。</returns>
         private System.IntPtr getHeadPointer()
         {
-            // This only yields a stable address while the array is pinned; the managed array here
-            // is not pinned by this code, so the pointer can go stale if the collector moves it.
-            System.IntPtr ptr = System.Runtime.InteropServices.Marshal.UnsafeAddrOfPinnedArrayElement(data, 0);
+            // The array is pinned on first use and stays pinned until this mask is collected, so
+            // the address that native code receives stays valid.
+            if (!this.pin.IsAllocated)
+            {
+                this.pin = GCHandle.Alloc(data, GCHandleType.Pinned);
+            }
+            System.IntPtr ptr = this.pin.AddrOfPinnedObject();
             return ptr;
+        }
+
+        ~D2MaskData()
+        {
+            if (this.pin.IsAllocated)
+            {
+                this.pin.Free();
+            }
         }
 
         /// <summary>

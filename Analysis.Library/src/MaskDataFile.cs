@@ -63,8 +63,16 @@ namespace Analysis.Library
 			finally
 			{
 				// ここの処理は必ず実行される
-				if(bw != null) bw.Close();
-				if(fs != null) fs.Close();
+				// Closing flushes what is left, which fails on a full disk; that is a failed write.
+				try
+				{
+					if(bw != null) bw.Close();
+					if(fs != null) fs.Close();
+				}
+				catch(Exception)
+				{
+					ret  =  false;
+				}
 			}
 			return ret;
 		}
