@@ -1197,8 +1197,11 @@ namespace Analysis.Library
 							sqare1=(float)Math.Sqrt(sqare1);
 							sqare2=(float)Math.Sqrt(sqare2);
 							// Normalised by the product of both window norms, which puts the
-							// result in -1..1.
-							correlation/=(sqare1*sqare2);
+							// result in -1..1. A flat window has no norm and keeps 0.
+							if(sqare1*sqare2!=0)
+							{
+								correlation/=(sqare1*sqare2);
+							}
 							data_out[(dx+N)+(dy+N)*size][x+y*width]=correlation;
 						}
 					}

@@ -320,9 +320,9 @@ namespace Analysis.Library
       float absB = vectorB.GetVectorValue();
       float inout = GetInnerProduct(vectorA, vectorB);
 
-      // If either vector has zero length the division gives NaN, and so does a ratio pushed past
-      // ±1 by rounding.
-      ret = (float) Math.Acos( inout / (absA * absB) );
+      // If either vector has zero length the division gives NaN. A ratio pushed past ±1 by
+      // rounding is held to ±1, so parallel vectors give 0 and opposite ones 180.
+      ret = (float) Math.Acos( Math.Max( -1.0, Math.Min( 1.0, inout / (absA * absB) ) ) );
 
       // Acos already returns 0..π, so this sign flip never changes a value.
       if ( ret < 0 )

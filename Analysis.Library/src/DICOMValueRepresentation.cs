@@ -75,7 +75,7 @@ namespace Analysis.Library {
 		#region パブリック
 		/// <summary>
 		/// Returns -1 if the name is already registered, otherwise the list index. This instance's
-		/// type is not resolved again.
+		/// type is then resolved again, so an entry for its own code takes effect.
 		/// </summary>
 		public int Add(IDICOMValueRepresentation valuerepresentation){
 			// 既に名前が存在する時
@@ -84,7 +84,9 @@ namespace Analysis.Library {
 					return -1;
 				}
 			}
-			return this.usersValueRepresentationList.Add(valuerepresentation);
+			int index=this.usersValueRepresentationList.Add(valuerepresentation);
+			this.refreshValueRepresentationType();
+			return index;
 		}
 		public override bool Equals(object obj) {
 			DICOMValueRepresentation sourcein=(DICOMValueRepresentation)obj;

@@ -16,7 +16,7 @@ namespace Analysis.Library
 		/// intensity-weighted sum, 1-3 first moments, 4-9 second moments (xx, yy, zz, xy, yz, zx)
 		/// and 10 the voxel count. moments_degree must therefore be at least 11.
 		/// </summary>
-		public static void EstimateMultipoleMoment(D3ImageData image, ref double[,] moment, ref CoordinateF[] centers, Coordinate[] points, float ratio)
+		public static void EstimateMultipoleMoment(D3ImageData image, ref double[,] moment, ref CoordinateF[] centers, ref Coordinate[] points, float ratio)
 		{
 			int image_width = image.ImageSize.Width;
 			int image_height = image.ImageSize.Height;
